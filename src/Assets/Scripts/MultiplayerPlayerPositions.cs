@@ -1,0 +1,14 @@
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.Multiplayer;
+
+namespace Assets.Scripts
+{
+    public class MultiplayerPlayerPositions : PlayerPositions
+    {
+        public MultiplayerPlayerPositions()
+        {
+            
+        }     
+    }
+}
