@@ -1329,7 +1329,7 @@ public class GuiScript : MonoBehaviour
             if (thuneeGameState.getThuneeCallMode())
             {
                 Debug.Log("Successfully called Thunee - Player achieves Thunee Call In-Game Achievement");
-                GooglePlayUtility.UnlockAchievement("ACHIEVEMENT_ID_THUNEE_CALL", 100);
+                GooglePlayUtility.UnlockAchievement(GooglePlayGamesConstants.achievement_thunee, 100);
                 wasTutorialChosenSuccessfullyCompleted = true;
             }
             else
@@ -1341,7 +1341,7 @@ public class GuiScript : MonoBehaviour
             if (thuneeGameState.getKhanuckCall())
             {
                 Debug.Log("Successfully called Thunee - Player achieves Khanuck Call In-Game Achievement");
-                GooglePlayUtility.UnlockAchievement("ACHIEVEMENT_ID_KHANUCK_CALL", 100);
+                GooglePlayUtility.UnlockAchievement(GooglePlayGamesConstants.achievement_khanuck, 100);
                 wasTutorialChosenSuccessfullyCompleted = true;
             }
             else
@@ -1353,7 +1353,7 @@ public class GuiScript : MonoBehaviour
             if (thuneeGameState.getDoubleCall())
             {
                 Debug.Log("Successfully called Thunee - Player achieves Double Call In-Game Achievement");
-                GooglePlayUtility.UnlockAchievement("ACHIEVEMENT_ID_DOUBLE_CALL", 100);
+                GooglePlayUtility.UnlockAchievement(GooglePlayGamesConstants.achievement_double, 100);
                 wasTutorialChosenSuccessfullyCompleted = true;
             }
             else

@@ -47,6 +47,43 @@ namespace Assets.Scripts.Multiplayer
             SETUP_THUNEE_BOARD=32
         }
 
+        //The first byte of each message, as the message handlers read it
+        public const byte PASS_CARD_MESSAGE = (byte)MESSAGE.PASS_CARDS;
+        public const byte TEXT_MESSAGE = (byte)MESSAGE.TEXT_MESSAGE;
+        public const byte PLAY_CARD_MESSAGE = (byte)MESSAGE.PLAY_CARD;
+        public const byte WINNING_PLAYER_AND_CARDS_MESSAGE = (byte)MESSAGE.PLAYER_WITH_WINNING_HAND;
+        public const byte CURRENT_PLAYER_MESSAGE = (byte)MESSAGE.CURRENT_PLAYER;
+        public const byte WHO_IS_CURRENT_PLAYER_MESSAGE = (byte)MESSAGE.PING_CURRENT_PLAYER;
+        public const byte UPDATE_BALL_CARDS_MESSAGE = (byte)MESSAGE.UPDATE_BALL_CARDS;
+        public const byte TRUMP_CARD_UDPATE_MESSAGE = (byte)MESSAGE.UPDATE_TRUMP_CARD_SELECTED;
+        public const byte TRUMP_CARD_UPDATE_WHEN_CALLING_THUNEE_MESSAGE = (byte)MESSAGE.SHOW_TRUMP_CARD_SELECTED_THUNEE;
+        public const byte DISPLAY_DEALER_CHIP = (byte)MESSAGE.DISPLAY_DEALER_CHIP;
+        public const byte DO_I_WANT_TO_CALL_FOR_TRUMP_MESSAGE = (byte)MESSAGE.CAN_I_CALL_FOR_TRUMP;
+        public const byte CALL_TO_TRUMP_DECISION_MESSAGE = (byte)MESSAGE.CALL_FOR_TRUMP_DECISION;
+        public const byte ALLOW_THE_PLAYING_OF_CARDS_MESSAGE = (byte)MESSAGE.CAN_PLAY_CARDS;
+        public const byte TRUMP_CALL_OUT_TO_SPEECH_BUBBLE = (byte)MESSAGE.SPEECH_BUBBLE_TRUMP_CALL_OUT;
+        public const byte TRUMP_CALL_SPEECH_BUBBLE = (byte)MESSAGE.SPEECH_BUBBLE_CALL_OUT;
+        public const byte BRING_UP_TRUMP_SELECTION_SCREEN = (byte)MESSAGE.BRING_UP_TRUMP_SELECTION_SCREEN;
+        public const byte JODHIS_CALLED = (byte)MESSAGE.CALL_JODHI;
+        public const byte DOUBLE_CALL_MESSAGE = (byte)MESSAGE.CALL_DOUBLE;
+        public const byte KHANUCK_CALL_MESSAGE = (byte)MESSAGE.CALL_KHANUCK;
+        public const byte CALL_THUNEE_CHECK_MESSAGE = (byte)MESSAGE.CALL_THUNEE_CHECK;
+        public const byte CALL_TO_THUNEE = (byte)MESSAGE.CALL_THUNEE_DECISION;
+        public const byte DEACTIVATE_GENERIC_BUTTONS_MESSAGE = (byte)MESSAGE.DEACTIVATE_GENERIC_BUTTONS;
+        public const byte GAME_STATUS = (byte)MESSAGE.GAME_STATUS;
+        public const byte CLEAR_CARDS_MESSAGE = (byte)MESSAGE.CLEAR_TEXT_AND_CARDS;
+        public const byte FOUR_BALL_CLAIM = (byte)MESSAGE.FOUR_BALL_CLAIM;
+        public const byte ACKNOWLEDGE_MESSAGE = (byte)MESSAGE.ACKNOWLEDGE_MESSAGE;
+        public const byte MESSAGE_ACKNOWLEDGED = (byte)MESSAGE.MESSAGE_ACKNOWLEDGED;
+        public const byte EMOJI_MESSAGE = (byte)MESSAGE.EMOJI_MESSAGE;
+        public const byte PLAY_AGAIN_DECISION = (byte)MESSAGE.PLAY_AGAIN_DECISION;
+        public const byte SETUP_THUNEE_BOARD = (byte)MESSAGE.SETUP_THUNEE_BOARD;
+
+        public enum MessagePriority : short
+        {
+            RELIABLE = 15
+        }
+
         public enum GAME_STATUS_MESSAGES : byte
         {
             TEAM_1_WINS_ROUND=0,
