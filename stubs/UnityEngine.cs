@@ -192,6 +192,11 @@ namespace UnityEngine
             return clone;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+        }
+
         public static void Destroy(Object obj)
         {
             Destroy(obj, 0f);
@@ -231,7 +236,15 @@ namespace UnityEngine
         {
             get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public void SetActive(bool value) { active = value; }
+        public void SetActive(bool value)
+        {
+            active = value;
+            /* Scripts added while the object was inactive wake when it becomes active */
+            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().Where(s => !s.awake && activeInHierarchy).ToList())
+            {
+                Engine.SendMessage(script, "Awake");
+            }
+        }
 
         public T GetComponent<T>() where T : class
         {
@@ -426,6 +439,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        internal bool awake;
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -703,6 +717,7 @@ namespace UnityEngine
         /* Calls the script's method of that name, public or not, as Unity sends a message */
         public static void SendMessage(MonoBehaviour script, string methodName)
         {
+            if (methodName == "Awake") script.awake = true;
             Type type = script.GetType();
             if (!methods.TryGetValue((type, methodName), out MethodInfo method))
             {

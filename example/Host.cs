@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/*
+ * Does Unity's part while a table runs: runs the frames, turns typed commands into touches and button presses,
+ * and prints what the table shows when it changes.
+ */
+public class Host
+{
+    public const float FRAME_SECONDS = 0.01f;
+
+    private readonly MonoBehaviour table;
+    private readonly TextWriter output;
+    private readonly Dictionary<Text, string> textsShown = new Dictionary<Text, string>();
+    private readonly HashSet<GameObject> cardsInTheMiddle = new HashSet<GameObject>();
+    private readonly Dictionary<string, string> shown = new Dictionary<string, string>();
+    private float holdUntil;
+
+    public Host(MonoBehaviour table, TextWriter output)
+    {
+        this.table = table;
+        this.output = output;
+        SceneManager.lastLoadedScene = null;
+        Application.lastOpenedURL = null;
+    }
+
+    /* The scene that the table loaded (it ends the table), or null */
+    public string LoadedScene { get { return SceneManager.lastLoadedScene; } }
+
+    public bool IsHolding { get { return Time.time < holdUntil || Engine.HasQueuedInput; } }
+
+    public void RunFrame()
+    {
+        Engine.RunFrame(FRAME_SECONDS);
+        Report();
+    }
+
+    public void RunFor(float gameSeconds)
+    {
+        float end = Time.time + gameSeconds;
+        for (int frames = 0; (Time.time < end || Engine.HasQueuedInput) && LoadedScene == null && frames < 1000000; frames++) RunFrame();
+    }
+
+    /* Carries out one typed command; false for quit */
+    public bool Execute(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return true;
+        string argument = words.Length > 1 ? words[1] : null;
+        switch (words[0])
+        {
+            case "quit":
+                return false;
+            case "wait":
+                holdUntil = Time.time + float.Parse(argument, CultureInfo.InvariantCulture);
+                break;
+            case "play":
+                Touch(FindCard(argument), true);
+                break;
+            case "trump":
+                Touch(GameObject.FindGameObjectsWithTag("TrumpCard").FirstOrDefault(o => o.GetComponent<SpriteRenderer>().sprite.name == argument), false);
+                break;
+            case "click":
+                Click(argument, words.Length > 2 ? words[2] : null);
+                break;
+            case "show":
+                Show();
+                break;
+            default:
+                output.WriteLine("Unknown command.");
+                break;
+        }
+        return true;
+    }
+
+    private static GameObject FindCard(string cardName)
+    {
+        return GameObject.FindGameObjectsWithTag(cardName).FirstOrDefault(o => o.name == "Card(Clone)");
+    }
+
+    /* Touch the object; a card to be played is dragged to the middle of the table and let go */
+    private void Touch(GameObject obj, bool dragToTheMiddle)
+    {
+        if (obj == null)
+        {
+            output.WriteLine("No such card on the table.");
+            return;
+        }
+        Vector3 at = obj.transform.position;
+        Engine.QueueTouches(new Touch(TouchPhase.Began, at.x, at.y));
+        if (dragToTheMiddle)
+        {
+            Engine.QueueTouches(new Touch(TouchPhase.Moved, 0, 0));
+            at = new Vector3(0, 0, 0);
+        }
+        Engine.QueueTouches(new Touch(TouchPhase.Ended, at.x, at.y));
+    }
+
+    /* A scene button wired to the table script's public method; the argument is also the pressed button's tag */
+    private void Click(string method, string argument)
+    {
+        MethodInfo wired = table.GetType().GetMethod(method ?? string.Empty, BindingFlags.Public | BindingFlags.Instance);
+        if (wired == null)
+        {
+            output.WriteLine("No such button.");
+            return;
+        }
+        GameObject pressed = new GameObject(argument ?? method);
+        pressed.tag = argument ?? method;
+        pressed.SetActive(false);
+        EventSystem.current.currentSelectedGameObject = pressed;
+        wired.Invoke(table, wired.GetParameters().Length == 0 ? null : new object[] { argument });
+        Report();
+    }
+
+    private void Show()
+    {
+        List<GameObject> cards = Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(o => o.name == "Card(Clone)").ToList();
+        output.WriteLine("Hand: " + string.Join(" ", cards.Where(o => o.transform.position.y < -0.8f && o.GetComponent<SpriteRenderer>().sprite.name != Tables.CARD_BACK)
+            .OrderBy(o => o.transform.position.x).Select(o => o.tag)));
+        output.WriteLine("Middle: " + string.Join(" ", cards.Where(InTheMiddle).Select(o => o.tag)));
+        foreach (Text text in Texts().Where(t => t.text.Length > 0)) output.WriteLine(text.tag + ": " + text.text);
+    }
+
+    private static bool InTheMiddle(GameObject card)
+    {
+        Vector3 at = card.transform.position;
+        return Math.Abs(at.x) <= 0.21f && Math.Abs(at.y) <= 0.21f && Math.Abs(at.x) + Math.Abs(at.y) > 0.1f;
+    }
+
+    /* Who played the card in the middle, by where it lies */
+    private string PlayerAt(Vector3 at)
+    {
+        string place = at.y < -0.1f ? "Bottom_Player" : at.y > 0.1f ? "Top_Player" : at.x > 0.1f ? "Right_Player" : "Left_Player";
+        string[] singlePlayers = { "Team_1_Player_1", "Team_2_Player_1", "Team_1_Player_2", "Team_2_Player_2" };
+        string[] places = { "Bottom_Player", "Right_Player", "Top_Player", "Left_Player" };
+        return table is GuiScript ? GuiScript.playerNames[singlePlayers[Array.IndexOf(places, place)]] : place;
+    }
+
+    private static IEnumerable<Text> Texts()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => !t.tag.StartsWith("GenericButtonText"));
+    }
+
+    /* Prints a line for each change on the table since the last report */
+    private void Report()
+    {
+        foreach (Text text in Texts())
+        {
+            if ((textsShown.TryGetValue(text, out string before) ? before : string.Empty) != text.text)
+            {
+                textsShown[text] = text.text;
+                if (text.text.Length > 0) output.WriteLine(text.tag + ": " + text.text);
+            }
+        }
+        foreach (GameObject card in Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(InTheMiddle))
+        {
+            if (cardsInTheMiddle.Add(card)) output.WriteLine("Card in the middle: " + card.tag + " (" + PlayerAt(card.transform.position) + ")");
+        }
+        Changed("Window", GUI.windowTitle);
+        Changed("Buttons", Buttons());
+        Changed("Trump card", Sprite("CardSelectedForTrump"));
+        Changed("Scene loaded", SceneManager.lastLoadedScene);
+        Changed("URL opened", Application.lastOpenedURL);
+        Changed("Balls", table is GuiScript ? "your team " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamOneBallCards() +
+            ", opponents " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamTwoBallCards() : null);
+    }
+
+    private static string Sprite(string tag)
+    {
+        GameObject obj = GameObject.FindGameObjectWithTag(tag);
+        return obj == null || obj.GetComponent<SpriteRenderer>().sprite == null ? null : obj.GetComponent<SpriteRenderer>().sprite.name;
+    }
+
+    private string Buttons()
+    {
+        List<string> buttons = new List<string>();
+        Canvas generic = (Canvas)table.GetType().GetField("GenericButtonCanvas").GetValue(table);
+        if (generic.enabled)
+        {
+            buttons.Add("[" + GameObject.FindGameObjectWithTag("GenericButtonText").GetComponent<Text>().text + "]");
+            GameObject second = GameObject.FindGameObjectWithTag("GenericButton2");
+            if (second != null) buttons.Add("[" + second.transform.FindChild("GenericButtonText2").GetComponent<Text>().text + "]");
+        }
+        Canvas jodhi = (Canvas)table.GetType().GetField("ButtonCanvasForJodhiCalls").GetValue(table);
+        if (jodhi.enabled)
+        {
+            buttons.AddRange(Tables.JodhiButtons.Where(j => GameObject.FindGameObjectWithTag("Jodhi" + j).GetComponent<Button>().interactable).Select(j => "[Jodhi " + j + "]"));
+        }
+        foreach (string canvas in new[] { "PlayAgainButtonCanvas", "4BallCanvas" })
+        {
+            GameObject obj = GameObject.FindGameObjectWithTag(canvas);
+            if (obj != null && obj.GetComponent<Canvas>().enabled) buttons.Add("[" + canvas.Replace("ButtonCanvas", "").Replace("Canvas", "") + "]");
+        }
+        return buttons.Count == 0 ? "none" : string.Join(" ", buttons);
+    }
+
+    public void Changed(string what, string now)
+    {
+        if ((shown.TryGetValue(what, out string before) ? before : null) != now)
+        {
+            shown[what] = now;
+            if (now != null) output.WriteLine(what + ": " + now);
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts;
+using UnityEngine;
+using UnityEngine.UI;
+
+/*
+ * Unity's part of the scenes: builds the objects that the table scripts find by tag, the sprites of their
+ * public lists (blank, named by card) and the prefabs, as the Unity scenes and assets have them.
+ */
+public static class Tables
+{
+    public static readonly string[] CardNames = ThuneeUtility.cardNamesDictionary.Values.ToArray();
+    public static readonly string[] BallCardNames = { "Club_Six", "Diamond_Six", "Heart_Six", "Spade_Six" };
+    public const string CARD_BACK = "Card_Back";
+    public const string UNKNOWN_CARD = "Last_Card_Trump";
+    public const string DEALER_CHIP = "DealerChip";
+    public static readonly string[] JodhiButtons = { "20", "20-20", "20-30", "20-40", "20-50", "30", "30-40", "40", "50" };
+
+    public static List<Sprite> Sprites(IEnumerable<string> names)
+    {
+        return names.Select(name => new Sprite(name)).ToList();
+    }
+
+    public static GameObject Object(string tag, Transform parent = null)
+    {
+        GameObject obj = new GameObject(tag);
+        obj.tag = tag;
+        obj.transform.parent = parent;
+        return obj;
+    }
+
+    public static T With<T>(string tag, Transform parent = null) where T : Component
+    {
+        return Object(tag, parent).AddComponent<T>();
+    }
+
+    /* A prefab: a sprite renderer and a box collider the size of a card */
+    private static GameObject Prefab(string path, string name)
+    {
+        GameObject prefab = new GameObject(name);
+        prefab.AddComponent<SpriteRenderer>();
+        BoxCollider box = prefab.AddComponent<BoxCollider>();
+        box.size = new Vector3(0.3f, 0.45f, 0.1f);
+        Resources.Register(path, prefab);
+        return prefab;
+    }
+
+    private static void BuildPrefabs()
+    {
+        Prefab("Prefabs/Card", "Card");
+        Prefab("Prefabs/DealerChip", "DealerChip");
+        SelectTrump selectTrump = Prefab("Prefabs/TrumpCard", "TrumpCard").AddComponent<SelectTrump>();
+        selectTrump.StandardCardSprites = Sprites(CardNames);
+        selectTrump.ThuneeLeagueCardSprites = Sprites(CardNames);
+        selectTrump.StandardCardBackSprite = new Sprite(CARD_BACK);
+        selectTrump.ThuneeLeagueCardBackSprite = new Sprite(CARD_BACK);
+    }
+
+    /* The objects that both tables find by tag */
+    private static void BuildCommonObjects()
+    {
+        foreach (string player in new[] { "Team1Player1", "Team1Player2", "Team2Player1", "Team2Player2" })
+        {
+            With<SpriteRenderer>("SpeechBubble" + player);
+            With<Text>("SpeechBubble" + player + "Text");
+        }
+        With<Text>("GenericButtonText", Object("GenericButton").transform);
+        With<Text>("GenericButtonText2", Object("GenericButton2").transform);
+        With<Text>("TrumpCardSelectedText");
+        With<SpriteRenderer>("CardSelectedForTrump");
+        With<Canvas>("TrumpCanvas").enabled = false;
+        With<SpriteRenderer>("TrumpBackground");
+    }
+
+    /* A camera, and under it the object that will carry the table script, inactive until its fields are set */
+    private static GameObject ScriptObject()
+    {
+        With<Camera>("MainCamera");
+        GameObject script = Object("AudioSource", GameObject.FindGameObjectWithTag("MainCamera").transform);
+        script.AddComponent<AudioSource>();
+        script.SetActive(false);
+        return script;
+    }
+
+    public static GuiScript BuildSingle(int gameSwitch)
+    {
+        Engine.Clear();
+        ApplicationModel.gameSwitch = gameSwitch;
+        BuildPrefabs();
+        BuildCommonObjects();
+        With<Text>("TutorialPanelText", Object("TutorialPanel").transform);
+        foreach (string player in new[] { "Team1Player2", "Team2Player1", "Team2Player2" }) With<Text>(player);
+        With<Canvas>("PlayAgainButtonCanvas");
+        With<Image>("PausePlayButton");
+        Object("ButtonFastFoward");
+        With<Text>("TeamScore");
+        With<Text>("OpponentTeamScore");
+        Canvas jodhiCanvas = With<Canvas>("JodhiCanvas");
+        foreach (string jodhi in JodhiButtons) With<Button>("Jodhi" + jodhi, jodhiCanvas.transform);
+
+        GameObject scriptObject = ScriptObject();
+        GuiScript table = scriptObject.AddComponent<GuiScript>();
+        table.StandardCardSprites = Sprites(CardNames);
+        table.ThuneeLeagueCardSprites = Sprites(CardNames);
+        table.StandardBallCardSprites = Sprites(BallCardNames);
+        table.ThuneeLeagueBallCardSprites = Sprites(BallCardNames);
+        table.StandardCardBackSprite = table.ThuneeLeagueCardBackSprite = new Sprite(CARD_BACK);
+        table.StandardUnknownSprite = table.ThuneeLeagueUnknownSprite = new Sprite(UNKNOWN_CARD);
+        table.DealerChipSprite = new Sprite(DEALER_CHIP);
+        table.GenericButtonCanvas = With<Canvas>("GenericButtonCanvas");
+        table.ButtonCanvasForJodhiCalls = jodhiCanvas;
+        jodhiCanvas.enabled = false;
+        scriptObject.SetActive(true);
+        return table;
+    }
+}
