@@ -125,7 +125,7 @@ public class Host
     private void Show()
     {
         List<GameObject> cards = Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(o => o.name == "Card(Clone)").ToList();
-        output.WriteLine("Hand: " + string.Join(" ", cards.Where(o => o.transform.position.y < -0.8f && o.GetComponent<SpriteRenderer>().sprite.name != Tables.CARD_BACK)
+        output.WriteLine("Hand: " + string.Join(" ", cards.Where(o => o.transform.position.y < -0.8f && o.transform.position.y > -1.3f && o.GetComponent<SpriteRenderer>().sprite.name != Tables.CARD_BACK)
             .OrderBy(o => o.transform.position.x).Select(o => o.tag)));
         output.WriteLine("Middle: " + string.Join(" ", cards.Where(InTheMiddle).Select(o => o.tag)));
         foreach (Text text in Texts().Where(t => t.text.Length > 0)) output.WriteLine(text.tag + ": " + text.text);

@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Assets.Scripts;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+public class SingleTableTests
+{
+    private static SingleTable start(int gameSwitch, int seed = 1, List<Card> deck = null)
+    {
+        PlayerPrefs.DeleteAll();
+        return new SingleTable(gameSwitch, seed, deck);
+    }
+
+    private static SingleTable startTutorial(int tutorial)
+    {
+        SingleTable table = start(tutorial);
+        table.callToTrump = true;
+        table.host.Execute("click ButtonPauseUnpause");
+        return table;
+    }
+
+    private static bool popupSays(SingleTable table, string message)
+    {
+        return table.Output.Contains("Window: " + message);
+    }
+
+    [Fact]
+    public void AMatchAgainstTheComputerIsPlayedToItsEndAndPlayedAgain()
+    {
+        SingleTable table = start(0, 11);
+        HashSet<string> dealers = new HashSet<string>();
+        Assert.True(table.RunUntil(() =>
+        {
+            dealers.Add(table.Positions.getPlayerWithTokenD());
+            return popupSays(table, "Your team wins the match") || popupSays(table, "You are not defeated");
+        }, 10000));
+
+        Assert.True(ThuneeRulesEngine.checkIfMatchIsComplete(table.Match));
+        Assert.DoesNotContain("Exception", table.Output);
+        Assert.True(dealers.Count > 1);
+        foreach (string seen in new[] { "to trump!", "Card in the middle", "Hand total - ", "Opponent team wins this round", "Your team wins this round" })
+        {
+            Assert.Contains(seen, table.Output);
+        }
+
+        table.host.Execute("click playAgain");
+        Assert.Equal(0, table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards());
+        Assert.Equal(16, table.State.getNumberOfCardsDealt());
+    }
+
+    [Fact]
+    public void ThePersonsJodhiButtonsOfferOnlyHisValidCallsAndTheComputerCallsItsOwn()
+    {
+        SingleTable table = startTutorial(2);
+        Assert.True(table.RunUntil(() => table.Output.Contains("[Jodhi 20]")));
+        Assert.EndsWith("Buttons: [Jodhi 20] [Jodhi 20-40] [Jodhi 20-50] [Jodhi 40] [Jodhi 50]" + Environment.NewLine, table.Output);
+
+        table.host.Execute("click CallingTheseJodhiValues 20-50");
+        Assert.Equal(70, table.State.getTotalJodhiCallByTeamOne());
+        Assert.Contains("SpeechBubbleTeam1Player1Text: Calling 20-50 Jodhi", table.Output);
+        Assert.True(table.RunUntil(() => table.Output.Contains("SpeechBubbleTeam1Player2Text: Calling 20 Jodhi")));
+        Assert.Equal(90, table.State.getTotalJodhiCallByTeamOne());
+    }
+
+    [Fact]
+    public void ADoubleOnTheLastHandCompletesTheDoubleTutorialAndUnlocksItsAchievement()
+    {
+        SingleTable table = startTutorial(3);
+        Assert.True(table.RunUntil(() => table.State.getRoundCounter() == 6 && table.PersonsTurnToPlay));
+        Assert.EndsWith("Buttons: [Call Double] [Call Khanuck]" + Environment.NewLine, table.Output);
+
+        table.host.Execute("click genericButtonProcessor GenericButton");
+        Assert.True(table.RunUntil(() => popupSays(table, "Your team wins the match. Congratulations on completing this Tutorial")));
+        Assert.Contains("Open 2!!!", table.Output);
+        Assert.Equal(12, table.Match.getTeamOneBallCards());
+        Assert.Equal(100, PlayGamesPlatform.Instance.achievements[GooglePlayGamesConstants.achievement_double]);
+    }
+
+    [Fact]
+    public void AKhanuckOnTheLastHandThatFailsIsFourBalledAndTheTutorialIsNotCompleted()
+    {
+        SingleTable table = startTutorial(2);
+        Assert.True(table.RunUntil(() => table.State.getRoundCounter() == 6 && table.PersonsTurnToPlay));
+
+        table.host.Execute("click genericButtonProcessor GenericButton2");
+        Assert.True(table.RunUntil(() => popupSays(table, ":( Unfortunately you did not succesfully complete the Tutorial")));
+        Assert.Contains("Four balled!!!", table.Output);
+        Assert.Equal(5 + 4, table.Match.getTeamTwoBallCards());
+        Assert.Equal(13, table.Match.getMaxBallScore());
+    }
+
+    [Fact]
+    public void AThuneeCalledAndMadeCompletesTheThuneeTutorial()
+    {
+        SingleTable table = startTutorial(1);
+        Assert.True(table.RunUntil(() => table.Output.Contains("[Call Thunee]")));
+        Assert.Contains("Window: Call Thunee? ", table.Output);
+
+        Queue<string> leads = new Queue<string>(new[] { "Diamond_Jack", "Club_Ace", "Club_Nine", "Spade_Jack", "Diamond_King", "Diamond_Ten" });
+        table.choosePersonsCard = allowed => leads.Dequeue();
+        table.host.Execute("click genericButtonProcessor GenericButton");
+        Assert.True(table.RunUntil(() => popupSays(table, "Your team wins the match. Congratulations on completing this Tutorial")));
+        Assert.Equal(new[] { "Team_1" }, table.State.getRoundsWonByEachTeam().Values.Distinct());
+        Assert.Equal(8 + 4, table.Match.getTeamOneBallCards());
+    }
+
+    [Fact]
+    public void AThuneeCaughtGivesTheOpponentsFourBalls()
+    {
+        SingleTable table = start(0, 3);
+        Assert.True(table.RunUntil(() => table.Output.Contains("[Call Thunee]")));
+        table.host.Execute("click genericButtonProcessor GenericButton");
+
+        Assert.True(table.RunUntil(() => table.Output.Contains(": Caught")));
+        Assert.True(table.RunUntil(() => popupSays(table, "Opponent team wins this round.")));
+        Assert.Equal(4, table.Match.getTeamTwoBallCards());
+    }
+
+    [Fact]
+    public void AnIllegalCardIsFourBalledByTheComputerTeamOnceTheHandIsOver()
+    {
+        SingleTable table = start(0, 5);
+        bool illegalCardPlayed = false;
+        table.choosePersonsCard = allowed =>
+        {
+            List<Card> held = ThuneeRulesEngine.getRemainingCardsHeldByPlayer(table.State, table.Field<Dictionary<string, Card>>("playerWithTokenToCardMapper"), table.State.getCurrentPlayerToken());
+            Card illegal = held.FirstOrDefault(card => !allowed.Contains(card));
+            illegalCardPlayed = illegalCardPlayed || illegal != null;
+            return (illegal ?? allowed[0]).getCardName();
+        };
+
+        Assert.True(table.RunUntil(() => illegalCardPlayed));
+        Assert.DoesNotContain("Four Ball!", table.Output);
+        Assert.True(table.RunUntil(() => table.Output.Contains("SpeechBubbleTeam2Player1Text: Four Ball! Follow colour")));
+        Assert.True(table.RunUntil(() => popupSays(table, "Opponent team wins this round.")));
+        Assert.Equal(4, table.Match.getTeamTwoBallCards());
+    }
+
+    [Fact]
+    public void ATrumplessDealIsDealtAgain()
+    {
+        SingleTable table = start(0, 1, new ThuneeDeck(new List<Sprite>()).GetTrumplessCards());
+        ThuneeGameState trumplessDeal = table.State;
+
+        Assert.True(table.RunUntil(() => popupSays(table, "Trumpless game...")));
+        Assert.Contains("No trump in hand", table.Output);
+        Assert.True(table.RunUntil(() => table.State != trumplessDeal));
+        Assert.Equal(0, table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards());
+    }
+
+    [Fact]
+    public void PauseAndFastForwardChangeGameTimeAndBackSavesTheMatchForTheNextStart()
+    {
+        string prefsFile = Path.GetTempFileName();
+        Environment.SetEnvironmentVariable(PlayerPrefs.FILE_SETTING, prefsFile);
+        try
+        {
+            SingleTable table = start(0, 2);
+            table.host.Execute("click ButtonPauseUnpause");
+            Assert.Equal(0, Time.timeScale);
+            Assert.Contains("Hold the game!", table.Output);
+            table.host.Execute("click ButtonPauseUnpause");
+            table.host.Execute("click ButtonFastForwardSpeedUp");
+            Assert.Equal(5, Time.timeScale);
+            table.host.Execute("click ButtonFastForwardSpeedDown");
+            Assert.Equal(1, Time.timeScale);
+
+            Assert.True(table.RunUntil(() => table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards() > 0));
+            int[] balls = { table.Match.getTeamOneBallCards(), table.Match.getTeamTwoBallCards() };
+            table.RunUntil(() => false, 6);
+            string dealer = table.Positions.getPlayerWithTokenD();
+            table.host.Execute("click ButtonBack");
+            Assert.Equal("Main Menu", table.host.LoadedScene);
+
+            PlayerPrefs.Reload();
+            SingleTable nextStart = new SingleTable(0, 2);
+            Assert.Equal(balls, new[] { nextStart.Match.getTeamOneBallCards(), nextStart.Match.getTeamTwoBallCards() });
+            Assert.Equal(dealer, nextStart.Positions.getPlayerWithTokenD());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable(PlayerPrefs.FILE_SETTING, null);
+            File.Delete(prefsFile);
+        }
+    }
+
+    [Fact]
+    public void ATutorialStartsPausedWithItsStepsAndItsPresetHand()
+    {
+        SingleTable table = start(1);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Contains("TutorialPanelText: " + ThuneeUtility.stepsForTutorialText[1], table.Output);
+        Assert.Equal(new[] { 8, 7 }, new[] { table.Match.getTeamOneBallCards(), table.Match.getTeamTwoBallCards() });
+
+        table.host.Execute("show");
+        Assert.Contains("Hand: Diamond_King Diamond_Jack Diamond_Ten Club_Nine" + Environment.NewLine, table.Output);
+    }
+}
