@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Scripts;
+using Assets.Scripts.Multiplayer;
+using GooglePlayGames.BasicApi.Multiplayer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -75,6 +77,15 @@ public class Host
             case "show":
                 Show();
                 break;
+            case "invite":
+                ThuneeMultiplayerManager.CreateWithInvitationScreen();
+                break;
+            case "inbox":
+                ThuneeMultiplayerManager.AcceptFromInbox();
+                break;
+            case "accept":
+                table.GetComponent<ThuneeMultiplayerManager>().UpdateInvitation();
+                break;
             default:
                 output.WriteLine("Unknown command.");
                 break;
@@ -134,16 +145,18 @@ public class Host
     private static bool InTheMiddle(GameObject card)
     {
         Vector3 at = card.transform.position;
-        return Math.Abs(at.x) <= 0.21f && Math.Abs(at.y) <= 0.21f && Math.Abs(at.x) + Math.Abs(at.y) > 0.1f;
+        return Math.Abs(at.x) <= 0.35f && Math.Abs(at.y) <= 0.35f;
     }
 
     /* Who played the card in the middle, by where it lies */
     private string PlayerAt(Vector3 at)
     {
-        string place = at.y < -0.1f ? "Bottom_Player" : at.y > 0.1f ? "Top_Player" : at.x > 0.1f ? "Right_Player" : "Left_Player";
+        string place = Math.Abs(at.y) >= Math.Abs(at.x) ? (at.y < 0 ? "Bottom_Player" : "Top_Player") : (at.x > 0 ? "Right_Player" : "Left_Player");
         string[] singlePlayers = { "Team_1_Player_1", "Team_2_Player_1", "Team_1_Player_2", "Team_2_Player_2" };
-        string[] places = { "Bottom_Player", "Right_Player", "Top_Player", "Left_Player" };
-        return table is GuiScript ? GuiScript.playerNames[singlePlayers[Array.IndexOf(places, place)]] : place;
+        if (table is GuiScript) return GuiScript.playerNames[singlePlayers[Array.IndexOf(Tables.Places, place)]];
+        List<Participant> players = ThuneeMultiplayerManager.GetThuneePlayers();
+        string player = MultiplayerRulesEngine.getPlayerToLocationOfPlayerOnScreenMapper(ThuneeMultiplayerManager.GetSelf().ParticipantId, players).First(p => p.Value == place).Key;
+        return MultiplayerRulesEngine.getParticipantByPlayer(player, players).DisplayName;
     }
 
     private static IEnumerable<Text> Texts()
@@ -171,6 +184,13 @@ public class Host
         Changed("Trump card", Sprite("CardSelectedForTrump"));
         Changed("Scene loaded", SceneManager.lastLoadedScene);
         Changed("URL opened", Application.lastOpenedURL);
+        foreach (string place in Tables.Places)
+        {
+            Light light = GameObject.FindGameObjectWithTag(place + "_Light")?.GetComponent<Light>();
+            SpriteRenderer emoji = GameObject.FindGameObjectWithTag(place.Replace("_Player", "") + "_Emoji_Display")?.GetComponent<SpriteRenderer>();
+            Changed(place + " light", light == null || !light.enabled ? null : (light.color.b > 0.5f ? "blue" : "red"));
+            Changed(place + " emoji", emoji == null || !emoji.enabled || emoji.sprite == null ? null : emoji.sprite.name);
+        }
         Changed("Balls", table is GuiScript ? "your team " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamOneBallCards() +
             ", opponents " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamTwoBallCards() : null);
     }
@@ -196,7 +216,7 @@ public class Host
         {
             buttons.AddRange(Tables.JodhiButtons.Where(j => GameObject.FindGameObjectWithTag("Jodhi" + j).GetComponent<Button>().interactable).Select(j => "[Jodhi " + j + "]"));
         }
-        foreach (string canvas in new[] { "PlayAgainButtonCanvas", "4BallCanvas" })
+        foreach (string canvas in new[] { "PlayAgainButtonCanvas", "PlayAgainCanvas", "4BallCanvas" })
         {
             GameObject obj = GameObject.FindGameObjectWithTag(canvas);
             if (obj != null && obj.GetComponent<Canvas>().enabled) buttons.Add("[" + canvas.Replace("ButtonCanvas", "").Replace("Canvas", "") + "]");

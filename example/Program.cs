@@ -6,6 +6,8 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using Assets.Scripts;
+using Assets.Scripts.Networking;
+using GooglePlayGames;
 using UnityEngine;
 
 /*
@@ -52,9 +54,16 @@ public static class Program
             table = Tables.BuildSingle(tutorial);
             seedAt = 2;
         }
+        else if (args.Count > 1 && args[0] == "multiplayer" && int.TryParse(args[1], out int seat) && seat >= 0 && seat < RealTimeMultiplayerClient.SEATS)
+        {
+            Environment.SetEnvironmentVariable(RealTimeMultiplayerClient.SEAT_SETTING, args[1]);
+            PlayGamesPlatform.Instance.RegisterInvitationDelegate(InvitationManager.Instance.OnInvitationReceived);
+            table = Tables.BuildMultiplayer();
+            seedAt = 2;
+        }
         else
         {
-            Console.Error.WriteLine("usage: single [SEED] | tutorial 1|2|3 [SEED]  [--speed X] [--deck 0|1] [--sound 0|1]");
+            Console.Error.WriteLine("usage: single [SEED] | tutorial 1|2|3 [SEED] | multiplayer 0|1|2|3 [SEED]  [--speed X] [--deck 0|1] [--sound 0|1]");
             return 2;
         }
         if (args.Count > seedAt) UnityEngine.Random.InitState(int.Parse(args[seedAt]));
@@ -77,7 +86,7 @@ public static class Program
             {
                 if (lines.TryTake(out string line))
                 {
-                    if (!host.Execute(line)) break;
+                    if (!host.Execute(line) || host.LoadedScene != null) break;
                 }
                 else if (lines.IsCompleted)
                 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts;
+using Assets.Scripts.Multiplayer;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,6 +16,8 @@ public static class Tables
     public const string CARD_BACK = "Card_Back";
     public const string UNKNOWN_CARD = "Last_Card_Trump";
     public const string DEALER_CHIP = "DealerChip";
+    public static readonly string[] Places = { "Bottom_Player", "Right_Player", "Top_Player", "Left_Player" };
+    public static readonly string[] Emojis = MultiplayerMessageMapper.emojiToMessageByteMapper.Keys.ToArray();
     public static readonly string[] JodhiButtons = { "20", "20-20", "20-30", "20-40", "20-50", "30", "30-40", "40", "50" };
 
     public static List<Sprite> Sprites(IEnumerable<string> names)
@@ -83,6 +86,14 @@ public static class Tables
         return script;
     }
 
+    private static Canvas JodhiButtonCanvas()
+    {
+        Canvas jodhiCanvas = With<Canvas>("JodhiCanvas");
+        foreach (string jodhi in JodhiButtons) With<Button>("Jodhi" + jodhi, jodhiCanvas.transform);
+        jodhiCanvas.enabled = false;
+        return jodhiCanvas;
+    }
+
     public static GuiScript BuildSingle(int gameSwitch)
     {
         Engine.Clear();
@@ -96,8 +107,7 @@ public static class Tables
         Object("ButtonFastFoward");
         With<Text>("TeamScore");
         With<Text>("OpponentTeamScore");
-        Canvas jodhiCanvas = With<Canvas>("JodhiCanvas");
-        foreach (string jodhi in JodhiButtons) With<Button>("Jodhi" + jodhi, jodhiCanvas.transform);
+        Canvas jodhiCanvas = JodhiButtonCanvas();
 
         GameObject scriptObject = ScriptObject();
         GuiScript table = scriptObject.AddComponent<GuiScript>();
@@ -110,7 +120,47 @@ public static class Tables
         table.DealerChipSprite = new Sprite(DEALER_CHIP);
         table.GenericButtonCanvas = With<Canvas>("GenericButtonCanvas");
         table.ButtonCanvasForJodhiCalls = jodhiCanvas;
-        jodhiCanvas.enabled = false;
+        scriptObject.SetActive(true);
+        return table;
+    }
+
+    public static MonoBehaviour BuildMultiplayer()
+    {
+        Engine.Clear();
+        BuildPrefabs();
+        BuildCommonObjects();
+        With<Text>("StatusBarText");
+        With<SpriteRenderer>("Background");
+        foreach (string place in Places)
+        {
+            With<Light>(place + "_Light");
+            With<SpriteRenderer>(place.Replace("_Player", "") + "_Emoji_Display").enabled = false;
+            With<Text>(place + "_Name");
+            With<Image>(place + "_Avatar").enabled = false;
+        }
+        With<Text>("Team1_BallCards_Label");
+        With<Text>("Team2_BallCards_Label");
+        With<Canvas>("ExitDialogCanvas");
+        With<Canvas>("MulitplayerButtonCanvas");
+        Object("EmojiCanvasPanel", Object("EmojiCanvas").transform);
+        With<Canvas>("PlayAgainCanvas");
+        Object("LogggerInfoBox");
+        With<Canvas>("4BallCanvas").enabled = false;
+
+        GameObject scriptObject = ScriptObject();
+        MultiplayerGuiScript table = scriptObject.AddComponent<MultiplayerGuiScript>();
+        scriptObject.AddComponent<MultiplayerGuiLoad>();
+        scriptObject.AddComponent<ThuneeMultiplayerManager>();
+        table.StandardCardSprites = Sprites(CardNames);
+        table.ThuneeLeagueCardSprites = Sprites(CardNames);
+        table.StandardBallCardSprites = Sprites(BallCardNames);
+        table.ThuneeLeagueBallCardSprites = Sprites(BallCardNames);
+        table.StandardCardBackSprite = table.ThuneeLeagueCardBackSprite = new Sprite(CARD_BACK);
+        table.StandardUnknownSprite = table.ThuneeLeagueUnknownSprite = new Sprite(UNKNOWN_CARD);
+        table.DealerChipSprite = new Sprite(DEALER_CHIP);
+        table.emojiSprites = Sprites(Emojis);
+        table.GenericButtonCanvas = With<Canvas>("GenericButtonCanvas");
+        table.ButtonCanvasForJodhiCalls = JodhiButtonCanvas();
         scriptObject.SetActive(true);
         return table;
     }

@@ -21,6 +21,11 @@ namespace GooglePlayGames
         public static PlayGamesPlatform Instance { get { return instance; } }
         public RealTimeMultiplayerClient RealTime { get { return realTime; } }
 
+        public void RegisterInvitationDelegate(InvitationReceivedDelegate invitationDelegate)
+        {
+            realTime.RegisterInvitationDelegate(invitationDelegate);
+        }
+
         public void ReportProgress(string achievementId, double progress, Action<bool> callback)
         {
             achievements[achievementId] = progress;

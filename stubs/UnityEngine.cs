@@ -575,6 +575,9 @@ namespace UnityEngine
         private static readonly HashSet<string> loggedErrors = new HashSet<string>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
+        /* Run at the start of every frame, before the scripts (the room stand-in delivers messages here) */
+        public static event Action frameStarted;
+
         /* Where a message that throws is logged */
         public static TextWriter errorLog = Console.Error;
 
@@ -600,6 +603,7 @@ namespace UnityEngine
 
         public static void RunFrame(float seconds)
         {
+            if (frameStarted != null) frameStarted();
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.currentTouches = queuedTouches.Count > 0 ? queuedTouches.Dequeue() : new Touch[0];

@@ -20,6 +20,14 @@ namespace Assets.Scripts.Networking
             get { return invitation; }
         }
 
+        /*
+         * Registered with Google Play Games for invitations: keeps the one that came in until it is accepted
+         */
+        public void OnInvitationReceived(Invitation invitation, bool shouldAutoAccept)
+        {
+            this.invitation = invitation;
+        }
+
         public void Clear()
         {
             invitation = null;
