@@ -138,14 +138,15 @@ public class Host
         List<GameObject> cards = Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(o => o.name == "Card(Clone)").ToList();
         output.WriteLine("Hand: " + string.Join(" ", cards.Where(o => o.transform.position.y < -0.8f && o.transform.position.y > -1.3f && o.GetComponent<SpriteRenderer>().sprite.name != Tables.CARD_BACK)
             .OrderBy(o => o.transform.position.x).Select(o => o.tag)));
-        output.WriteLine("Middle: " + string.Join(" ", cards.Where(InTheMiddle).Select(o => o.tag)));
+        output.WriteLine("Middle: " + string.Join(" ", cards.Where(InTheMiddle).OrderBy(o => o.GetComponent<SpriteRenderer>().sortingOrder).Select(o => o.tag)));
         foreach (Text text in Texts().Where(t => t.text.Length > 0)) output.WriteLine(text.tag + ": " + text.text);
     }
 
     private static bool InTheMiddle(GameObject card)
     {
         Vector3 at = card.transform.position;
-        return Math.Abs(at.x) <= 0.35f && Math.Abs(at.y) <= 0.35f;
+        /* a card being dragged (z -5) has not arrived yet */
+        return Math.Abs(at.x) <= 0.35f && Math.Abs(at.y) <= 0.35f && at.z > -4f;
     }
 
     /* Who played the card in the middle, by where it lies */
@@ -182,6 +183,8 @@ public class Host
         Changed("Window", GUI.windowTitle);
         Changed("Buttons", Buttons());
         Changed("Trump card", Sprite("CardSelectedForTrump"));
+        GameObject[] trumpChoice = GameObject.FindGameObjectsWithTag("TrumpCard");
+        Changed("Choose trump from", trumpChoice.Length == 0 ? null : string.Join(" ", trumpChoice.Select(o => o.GetComponent<SpriteRenderer>().sprite.name)));
         Changed("Scene loaded", SceneManager.lastLoadedScene);
         Changed("URL opened", Application.lastOpenedURL);
         foreach (string place in Tables.Places)

@@ -603,7 +603,14 @@ namespace UnityEngine
 
         public static void RunFrame(float seconds)
         {
-            if (frameStarted != null) frameStarted();
+            try
+            {
+                if (frameStarted != null) frameStarted();
+            }
+            catch (Exception e)
+            {
+                LogError("frameStarted", e);
+            }
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.currentTouches = queuedTouches.Count > 0 ? queuedTouches.Dequeue() : new Touch[0];

@@ -940,6 +940,7 @@ namespace Assets.Scripts.Multiplayer
         public static void sendMessageToAll(byte[] messagePacket, short messagePriority)
         {
             PlayGamesPlatform.Instance.RealTime.SendMessageToAll(true, messagePacket);
+            updateMultiplayerMessageStateForAllOtherPlayers(messagePacket, messagePriority);
         }
 
         public static void sendMessageToParticipant(Participant recipient, byte[] messagePacket, short messagePriority)
