@@ -31,6 +31,7 @@ public class Host
     {
         this.table = table;
         this.output = output;
+        Text.changed = TextChanged;
         SceneManager.lastLoadedScene = null;
         Application.lastOpenedURL = null;
     }
@@ -165,17 +166,20 @@ public class Host
         return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => !t.tag.StartsWith("GenericButtonText"));
     }
 
+    private void TextChanged(Text text)
+    {
+        if (text.gameObject == null || text.tag.StartsWith("GenericButtonText")) return;
+        if ((textsShown.TryGetValue(text, out string before) ? before : string.Empty) != text.text)
+        {
+            textsShown[text] = text.text;
+            if (text.text.Length > 0) output.WriteLine(text.tag + ": " + text.text);
+        }
+    }
+
     /* Prints a line for each change on the table since the last report */
     private void Report()
     {
-        foreach (Text text in Texts())
-        {
-            if ((textsShown.TryGetValue(text, out string before) ? before : string.Empty) != text.text)
-            {
-                textsShown[text] = text.text;
-                if (text.text.Length > 0) output.WriteLine(text.tag + ": " + text.text);
-            }
-        }
+        foreach (Text text in Texts()) TextChanged(text);
         foreach (GameObject card in Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(InTheMiddle))
         {
             if (cardsInTheMiddle.Add(card)) output.WriteLine("Card in the middle: " + card.tag + " (" + PlayerAt(card.transform.position) + ")");

@@ -772,9 +772,23 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.UI
 {
+    using System;
+
     public class Text : Behaviour
     {
-        public string text = string.Empty;
+        /* Told of every change of a text, for the host to show */
+        public static Action<Text> changed;
+        private string value = string.Empty;
+
+        public string text
+        {
+            get { return value; }
+            set
+            {
+                this.value = value;
+                if (changed != null) changed(this);
+            }
+        }
     }
 
     public class Image : Behaviour

@@ -1637,9 +1637,9 @@ namespace Assets.Scripts.Multiplayer
         {
             if (multiplayerGameState.getRoundCounter() == 1 && multiplayerGameState.getNumberOFCardsPlayedInRound() == 1)
             {
-                thuneeRulesEngine.setTrumpForTheThuneeCalledInGame(multiplayerGameState);
                 string tokenOfPlayerHoldingTrump = ThuneeUtility.getTokenHeldByPlayerWithThisCard(cardToPlayerWithTokenMapper,
                                                         multiplayerGameState.getCardSelectedForTrump().getCardName());
+                thuneeRulesEngine.setTrumpForTheThuneeCalledInGame(multiplayerGameState);
                 ThuneeRulesEngine.updateTeamKeepingTrump(tokenOfPlayerHoldingTrump, 0, multiplayerGameState, playerPositions);
                 string playerHoldingTrump = playerPositions.getPlayerThatIsHoldingThisToken(tokenOfPlayerHoldingTrump);
                 Card[] cardsPlayed = multiplayerGameState.getCardsPlayedInRound();

@@ -1,0 +1,190 @@
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts;
+using Assets.Scripts.Multiplayer;
+using GooglePlayGames.BasicApi.Multiplayer;
+using Xunit;
+
+public class MultiplayerTableTests
+{
+    private static List<string> cards(byte[] message)
+    {
+        return message.Skip(1).Select(b => MultiplayerMessageMapper.cardByteToStringMapper[(MultiplayerMessageMapper.CARD_OPTIONS)b]).ToList();
+    }
+
+    private static byte[] choices(OtherSeat seat)
+    {
+        return seat.Messages(MultiplayerMessageMapper.DO_I_WANT_TO_CALL_FOR_TRUMP_MESSAGE).Select(m => m[1]).ToArray();
+    }
+
+    [Fact]
+    public void TheHostDealsSixCardsToEachSeatAndAsksTheOtherTeamToCallInTurn()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(1, seats => seats[2].callToTrump = true))
+        {
+            List<string> dealt = room.seats.SelectMany(s => cards(s.Messages(MultiplayerMessageMapper.PASS_CARD_MESSAGE)[0])).ToList();
+            dealt.AddRange(MultiplayerGuiScript.MyCards.Select(c => c.getCardName()));
+            Assert.Equal(24, dealt.Distinct().Count());
+            Assert.Contains("Bottom_Player_Name: Player 1", room.Output);
+            Assert.Contains("Right_Player_Name: Seat 1", room.Output);
+
+            /* Seat 1 (token B) passes, seat 3 (token D) calls 10, then the host's team: the host passes, seat 2 passes */
+            Assert.True(room.RunUntil(() => room.Output.Contains("Buttons: [Call to Trump] [Don't call to Trump]")));
+            Assert.Equal(new byte[] { 0 }, choices(room.Seat(1)).Take(1));
+            Assert.Contains("SpeechBubbleTeam2Player2Text: 10 to trump!", room.Output);
+            Assert.Empty(room.Seat(2).Messages(MultiplayerMessageMapper.BRING_UP_TRUMP_SELECTION_SCREEN));
+
+            room.host.Execute("click genericButtonProcessor GenericButton2");
+            Assert.True(room.RunUntil(() => room.Seat(3).Messages(MultiplayerMessageMapper.BRING_UP_TRUMP_SELECTION_SCREEN).Count == 1));
+            Assert.Contains((byte)0, choices(room.Seat(2)));
+            Assert.Equal("Player_With_Token_D", MultiplayerTable.State.getPlayerWithTokenKeepingTrump());
+            Assert.Equal(10, MultiplayerTable.State.getTrumpCallValue());
+        }
+    }
+
+    [Fact]
+    public void ACardPlayedMovesTheTurnOnAndAHandIsWonAndAnnouncedToEverySeat()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(2))
+        {
+            Assert.True(room.RunUntil(() => room.Output.Contains("Choose trump from:")));
+            room.host.Execute("trump " + MultiplayerGuiScript.MyCards[0].getCardName());
+
+            /* The player after the keeper (the host) leads: seats 1, 2 and 3 play, then the host */
+            room.HostPlays();
+            Assert.True(room.RunUntil(() => room.Seat(2).Messages(MultiplayerMessageMapper.WINNING_PLAYER_AND_CARDS_MESSAGE).Count == 1));
+            List<byte[]> turns = room.Seat(2).Messages(MultiplayerMessageMapper.CURRENT_PLAYER_MESSAGE);
+            Assert.Contains("2130", string.Concat(turns.Select(m => m[1])));
+
+            Card[] hand = MultiplayerTable.State.getCardsPlayedForThisRound(1);
+            Assert.True(room.RunUntil(() => room.Output.Contains("Card in the middle: " + hand[2].getCardName() + " (Seat 3)")));
+            foreach (OtherSeat seat in room.seats)
+            {
+                byte[] announced = seat.Messages(MultiplayerMessageMapper.WINNING_PLAYER_AND_CARDS_MESSAGE)[0];
+                Assert.Equal(hand.Select(c => c.getCardName()), cards(announced).Skip(1));
+                Assert.Equal((byte)MultiplayerMessageMapper.playerToMessageByteMapper[MultiplayerGuiScript.playerWithTheWinningCard], announced[1]);
+            }
+        }
+    }
+
+    [Fact]
+    public void AFourBallClaimIsGoodAgainstAnIllegalCardAndCostsTheClaimantsTeamOtherwise()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(3, seats => seats[0].playIllegalCard = seats[2].playIllegalCard = true))
+        {
+            Assert.True(room.RunUntil(() => room.Output.Contains("Choose trump from:")));
+            room.host.Execute("trump " + MultiplayerGuiScript.MyCards[0].getCardName());
+            for (int round = 1; round <= 6 && !room.Seat(1).playedIllegalCard && !room.Seat(3).playedIllegalCard; round++)
+            {
+                room.HostPlays();
+                Assert.True(room.RunUntil(() => MultiplayerTable.State.getRoundCounter() > round));
+            }
+            Assert.True(MultiplayerRulesEngine.didOpposingTeamPlayAnIllegalCard("Team_1_Player_1", MultiplayerTable.State));
+
+            room.host.Execute("click FourBall");
+            Assert.Contains("SpeechBubbleTeam1Player1Text: Open 4!!!", room.Output);
+            Assert.True(room.RunUntil(() => room.Seat(1).Messages(MultiplayerMessageMapper.GAME_STATUS).Any(m => m[1] == 0)));
+            Assert.Contains("StatusBarText: Your team wins this round.", room.Output);
+
+            /* The next deal: seat 1 claims with no illegal card or call by the host's team */
+            Assert.True(room.RunUntil(() => room.Seat(1).Messages(MultiplayerMessageMapper.PASS_CARD_MESSAGE).Count == 2 && MultiplayerTable.State.getRoundCounter() == 1));
+            room.seats[0].playIllegalCard = room.seats[2].playIllegalCard = false;
+            room.Seat(1).SendToAll(MultiplayerMessageMapper.FOUR_BALL_CLAIM, room.Seat(1).player);
+            Assert.True(room.RunUntil(() => room.Output.Contains("SpeechBubbleTeam1Player1Text: Invalid Four ball claim!!!")));
+            Assert.True(room.RunUntil(() => room.Seat(3).Messages(MultiplayerMessageMapper.UPDATE_BALL_CARDS_MESSAGE).Any(m => m[2] == 8)));
+        }
+    }
+
+    [Fact]
+    public void AThuneeCalledByAnOpponentAndCaughtGivesTheHostsTeamFourBalls()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(4, seats => seats[0].callThunee = true))
+        {
+            Assert.True(room.RunUntil(() => room.Output.Contains("Choose trump from:")));
+            room.host.Execute("trump " + MultiplayerGuiScript.MyCards[0].getCardName());
+            Assert.True(room.RunUntil(() => MultiplayerTable.State.getThuneeCallMode()));
+            Assert.Contains("SpeechBubbleTeam2Player1Text: Thunee!", room.Output);
+
+            for (int round = 1; !MultiplayerTable.State.isGameCompleted(); round++)
+            {
+                Assert.True(room.RunUntil(() => MultiplayerTable.State.isGameCompleted() || MultiplayerGuiScript.currentPlayersTurn == "Team_1_Player_1" && MultiplayerGuiScript.canPlayCard));
+                if (!MultiplayerTable.State.isGameCompleted()) room.HostPlays();
+                room.RunUntil(() => MultiplayerTable.State.isGameCompleted() || MultiplayerTable.State.getRoundCounter() > round, 10);
+            }
+            Assert.Equal("Team_2", MultiplayerTable.State.getTeamThatIsKeepingTrump());
+            Assert.True(room.RunUntil(() => room.Output.Contains("StatusBarText: Your team wins this round.") || room.Output.Contains("StatusBarText: Opponent team wins this round."), 30));
+            Assert.Equal(MultiplayerTable.State.HasBeenCaughtWhenCallingThunee ? "StatusBarText: Your team wins this round." : "StatusBarText: Opponent team wins this round.",
+                room.Output.Split('\n').Last(l => l.Contains("wins this round")).Trim());
+        }
+    }
+
+    [Fact]
+    public void EmojisReachEveryScreenAndPlayAgainByAllFourDealsANewMatch()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(5))
+        {
+            room.Seat(2).SendToAll(MultiplayerMessageMapper.EMOJI_MESSAGE, (byte)MultiplayerMessageMapper.EMOJIS.EMOJI_3, room.Seat(2).player);
+            Assert.True(room.RunUntil(() => room.Output.Contains("Top_Player emoji: Emoji_3")));
+
+            foreach (OtherSeat seat in room.seats) seat.SendToHost(MultiplayerMessageMapper.PLAY_AGAIN_DECISION, seat.player);
+            room.host.Execute("click PlayGameAgain Thumbs_up");
+            foreach (OtherSeat seat in room.seats)
+            {
+                Assert.True(room.RunUntil(() => seat.Messages(MultiplayerMessageMapper.PASS_CARD_MESSAGE).Count == 2));
+                Assert.Single(seat.Messages(MultiplayerMessageMapper.SETUP_THUNEE_BOARD));
+                Assert.Contains(seat.Messages(MultiplayerMessageMapper.EMOJI_MESSAGE), m => m[1] == (byte)MultiplayerMessageMapper.EMOJIS.THUMBS_UP && m[2] == 0);
+            }
+        }
+    }
+
+    [Fact]
+    public void ASeatLeavingEndsTheGameForTheOthersWithTheLeaversName()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(6))
+        {
+            room.Seat(2).client.LeaveRoom();
+            Assert.True(room.RunUntil(() => room.Output.Contains("StatusBarText: Seat 2 has chosen to quit the game. Game has therefore aborted.")));
+            Assert.True(room.RunUntil(() => room.host.LoadedScene != null, 30));
+            Assert.Equal("Main Menu", room.host.LoadedScene);
+            Assert.True(room.RunUntil(() => room.Seat(1).peerLeft && room.Seat(3).peerLeft));
+        }
+    }
+
+    [Fact]
+    public void EveryMessageSentToAllIsAcknowledgedByEachSeat()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(7))
+        {
+            Dictionary<double, MultiplayerMessage> sentToSeat1 = MultiplayerGuiScript.multiplayerMessageHelper.getMessagesSentToRecipient("p1");
+            Assert.NotEmpty(sentToSeat1);
+            Assert.True(room.RunUntil(() => sentToSeat1.Values.All(m => m.MessageReceivedAck)));
+            Assert.NotEmpty(room.Seat(1).Messages(MultiplayerMessageMapper.ACKNOWLEDGE_MESSAGE));
+        }
+    }
+
+    [Fact]
+    public void TheHostKnowsWhoMayPlayAndWhichTeamPlayedAnIllegalCardOrCall()
+    {
+        List<Participant> participants = Enumerable.Range(0, 4).Select(i => new Participant("p" + i, "Seat " + i)).ToList();
+        Dictionary<string, string> participantIdToPlayer = participants.ToDictionary(p => p.ParticipantId, p => MultiplayerRulesEngine.getPlayerByParticipantId(p.ParticipantId, participants));
+        PlayerPositions playerPositions = new MultiplayerPlayerPositions();
+        MultiplayerGameState state = new MultiplayerGameState(participantIdToPlayer, participantIdToPlayer.ToDictionary(kv => kv.Value, kv => kv.Key), playerPositions);
+
+        Assert.True(MultiplayerRulesEngine.isAllowedToPlay("Team_2_Player_1", participants[1], participants));
+        Assert.False(MultiplayerRulesEngine.isAllowedToPlay("Team_2_Player_1", participants[2], participants));
+        Assert.Equal(participants[1], MultiplayerRulesEngine.GetCurrentPlayerParticipant(participants, state, playerPositions));
+
+        Dictionary<string, string> cardToPlayerWithToken = new Dictionary<string, string> { { "Spade_Jack", "Player_With_Token_A_1" }, { "Spade_Nine", "Player_With_Token_B_1" }, { "Heart_Jack", "Player_With_Token_B_2" } };
+        Dictionary<string, Card> playerWithTokenToCard = new Dictionary<string, Card> { { "Player_With_Token_A1", new Card("Spade_Jack") }, { "Player_With_Token_B1", new Card("Spade_Nine") }, { "Player_With_Token_B2", new Card("Heart_Jack") } };
+        state.setCurrentPlayerToken("Player_With_Token_A");
+        MultiplayerRulesEngine.updateThuneeGameState(new Card("Spade_Jack"), state);
+        MultiplayerRulesEngine.checkAndAddToListOfIllegalCardsPlayedByPlayer(playerPositions, state, new Card("Heart_Jack"), cardToPlayerWithToken, playerWithTokenToCard);
+
+        Assert.Equal(new[] { new Card("Heart_Jack") }, state.getIllegalCardsPlayedByPlayer("Team_2_Player_1"));
+        Assert.True(MultiplayerRulesEngine.didOpposingTeamPlayAnIllegalCard("Team_1_Player_2", state));
+        Assert.False(MultiplayerRulesEngine.didOpposingTeamPlayAnIllegalCard("Team_2_Player_2", state));
+        Assert.False(MultiplayerRulesEngine.didOpposingTeamMakeAnIllegalCall("Team_2_Player_2", state));
+        state.addIllegalCallsMadeByPlayer("Team_1_Player_1", "Illegal Jodhis called");
+        Assert.True(MultiplayerRulesEngine.didOpposingTeamMakeAnIllegalCall("Team_2_Player_2", state));
+    }
+}
