@@ -23,6 +23,7 @@ public class Host
     private readonly MonoBehaviour table;
     private readonly TextWriter output;
     private readonly Dictionary<Text, string> textsShown = new Dictionary<Text, string>();
+    private readonly List<KeyValuePair<Text, string>> textChanges = new List<KeyValuePair<Text, string>>();
     private readonly HashSet<GameObject> cardsInTheMiddle = new HashSet<GameObject>();
     private readonly Dictionary<string, string> shown = new Dictionary<string, string>();
     private float holdUntil;
@@ -166,20 +167,39 @@ public class Host
         return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => !t.tag.StartsWith("GenericButtonText"));
     }
 
+    /* Every value a text takes is kept until the end of the frame */
     private void TextChanged(Text text)
     {
-        if (text.gameObject == null || text.tag.StartsWith("GenericButtonText")) return;
-        if ((textsShown.TryGetValue(text, out string before) ? before : string.Empty) != text.text)
+        if (text.gameObject != null && !text.tag.StartsWith("GenericButtonText")) textChanges.Add(new KeyValuePair<Text, string>(text, text.text));
+    }
+
+    /* Prints the values the texts took, leaving out a text's value that its next value only extends */
+    private void ReportTexts()
+    {
+        for (int i = 0; i < textChanges.Count; i++)
         {
-            textsShown[text] = text.text;
-            if (text.text.Length > 0) output.WriteLine(text.tag + ": " + text.text);
+            Text text = textChanges[i].Key;
+            string value = textChanges[i].Value;
+            KeyValuePair<Text, string> next = textChanges.Skip(i + 1).FirstOrDefault(change => change.Key == text);
+            if (next.Key == null || !next.Value.StartsWith(value)) PrintText(text, value);
+        }
+        textChanges.Clear();
+        foreach (Text text in Texts()) PrintText(text, text.text);
+    }
+
+    private void PrintText(Text text, string value)
+    {
+        if ((textsShown.TryGetValue(text, out string before) ? before : string.Empty) != value)
+        {
+            textsShown[text] = value;
+            if (value.Length > 0) output.WriteLine(text.tag + ": " + value);
         }
     }
 
     /* Prints a line for each change on the table since the last report */
     private void Report()
     {
-        foreach (Text text in Texts()) TextChanged(text);
+        ReportTexts();
         foreach (GameObject card in Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(InTheMiddle))
         {
             if (cardsInTheMiddle.Add(card)) output.WriteLine("Card in the middle: " + card.tag + " (" + PlayerAt(card.transform.position) + ")");
