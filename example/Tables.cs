@@ -94,6 +94,21 @@ public static class Tables
         return jodhiCanvas;
     }
 
+    /* The sprites and canvases that both table scripts have as public fields, as the scenes set them */
+    private static void SetTableFields(MonoBehaviour table)
+    {
+        Dictionary<string, object> fields = new Dictionary<string, object>
+        {
+            { "StandardCardSprites", Sprites(CardNames) }, { "ThuneeLeagueCardSprites", Sprites(CardNames) },
+            { "StandardBallCardSprites", Sprites(BallCardNames) }, { "ThuneeLeagueBallCardSprites", Sprites(BallCardNames) },
+            { "StandardCardBackSprite", new Sprite(CARD_BACK) }, { "ThuneeLeagueCardBackSprite", new Sprite(CARD_BACK) },
+            { "StandardUnknownSprite", new Sprite(UNKNOWN_CARD) }, { "ThuneeLeagueUnknownSprite", new Sprite(UNKNOWN_CARD) },
+            { "DealerChipSprite", new Sprite(DEALER_CHIP) }, { "GenericButtonCanvas", With<Canvas>("GenericButtonCanvas") },
+            { "ButtonCanvasForJodhiCalls", JodhiButtonCanvas() }
+        };
+        foreach (KeyValuePair<string, object> field in fields) table.GetType().GetField(field.Key).SetValue(table, field.Value);
+    }
+
     public static GuiScript BuildSingle(int gameSwitch)
     {
         Engine.Clear();
@@ -107,19 +122,9 @@ public static class Tables
         Object("ButtonFastFoward");
         With<Text>("TeamScore");
         With<Text>("OpponentTeamScore");
-        Canvas jodhiCanvas = JodhiButtonCanvas();
-
         GameObject scriptObject = ScriptObject();
         GuiScript table = scriptObject.AddComponent<GuiScript>();
-        table.StandardCardSprites = Sprites(CardNames);
-        table.ThuneeLeagueCardSprites = Sprites(CardNames);
-        table.StandardBallCardSprites = Sprites(BallCardNames);
-        table.ThuneeLeagueBallCardSprites = Sprites(BallCardNames);
-        table.StandardCardBackSprite = table.ThuneeLeagueCardBackSprite = new Sprite(CARD_BACK);
-        table.StandardUnknownSprite = table.ThuneeLeagueUnknownSprite = new Sprite(UNKNOWN_CARD);
-        table.DealerChipSprite = new Sprite(DEALER_CHIP);
-        table.GenericButtonCanvas = With<Canvas>("GenericButtonCanvas");
-        table.ButtonCanvasForJodhiCalls = jodhiCanvas;
+        SetTableFields(table);
         scriptObject.SetActive(true);
         return table;
     }
@@ -151,16 +156,8 @@ public static class Tables
         MultiplayerGuiScript table = scriptObject.AddComponent<MultiplayerGuiScript>();
         scriptObject.AddComponent<MultiplayerGuiLoad>();
         scriptObject.AddComponent<ThuneeMultiplayerManager>();
-        table.StandardCardSprites = Sprites(CardNames);
-        table.ThuneeLeagueCardSprites = Sprites(CardNames);
-        table.StandardBallCardSprites = Sprites(BallCardNames);
-        table.ThuneeLeagueBallCardSprites = Sprites(BallCardNames);
-        table.StandardCardBackSprite = table.ThuneeLeagueCardBackSprite = new Sprite(CARD_BACK);
-        table.StandardUnknownSprite = table.ThuneeLeagueUnknownSprite = new Sprite(UNKNOWN_CARD);
-        table.DealerChipSprite = new Sprite(DEALER_CHIP);
+        SetTableFields(table);
         table.emojiSprites = Sprites(Emojis);
-        table.GenericButtonCanvas = With<Canvas>("GenericButtonCanvas");
-        table.ButtonCanvasForJodhiCalls = JodhiButtonCanvas();
         scriptObject.SetActive(true);
         return table;
     }
