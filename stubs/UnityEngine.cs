@@ -135,13 +135,13 @@ namespace UnityEngine
     public static class Input
     {
         internal static Touch[] currentTouches = new Touch[0];
-        internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         public static Touch[] touches { get { return currentTouches; } }
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && currentTouches.Any(t => t.phase == TouchPhase.Ended);
         }
-        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+        /* There is no keyboard here: the host's commands stand for the touches and buttons */
+        public static bool GetKeyDown(KeyCode key) { return false; }
     }
 
     public class GUIStyle
@@ -219,8 +219,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -230,7 +228,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -583,7 +580,6 @@ namespace UnityEngine
 
         /* The touches of one frame each; a frame takes the next set */
         public static void QueueTouches(params Touch[] touches) { queuedTouches.Enqueue(touches); }
-        public static void QueueKeyDown(KeyCode key) { Input.keysDown.Add(key); }
         public static bool HasQueuedInput { get { return queuedTouches.Count > 0; } }
 
         /* Empties the scene and the engine's time, for a new scene */
@@ -594,7 +590,6 @@ namespace UnityEngine
             invokes.Clear();
             destroys.Clear();
             queuedTouches.Clear();
-            Input.keysDown.Clear();
             Input.currentTouches = new Touch[0];
             Time.time = 0;
             Time.timeScale = 1f;
@@ -640,7 +635,6 @@ namespace UnityEngine
             foreach (MonoBehaviour script in LiveScripts()) SendMessage(script, "OnGUI");
             GUI.windowTitle = GUI.windowTitleThisFrame;
 
-            Input.keysDown.Clear();
             foreach (PendingDestroy pending in destroys.Where(d => d.at <= Time.time).ToList())
             {
                 destroys.Remove(pending);
