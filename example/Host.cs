@@ -48,12 +48,6 @@ public class Host
         Report();
     }
 
-    public void RunFor(float gameSeconds)
-    {
-        float end = Time.time + gameSeconds;
-        for (int frames = 0; (Time.time < end || Engine.HasQueuedInput) && LoadedScene == null && frames < 1000000; frames++) RunFrame();
-    }
-
     /* Carries out one typed command; false for quit */
     public bool Execute(string line)
     {
@@ -251,7 +245,7 @@ public class Host
         return buttons.Count == 0 ? "none" : string.Join(" ", buttons);
     }
 
-    public void Changed(string what, string now)
+    private void Changed(string what, string now)
     {
         if ((shown.TryGetValue(what, out string before) ? before : null) != now)
         {
