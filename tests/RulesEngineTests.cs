@@ -30,6 +30,7 @@ public class RulesEngineTests
                 {
                     cardToPlayerWithToken.Add(hands[player][i], token + "_" + (i + 1));
                     playerWithTokenToCard.Add(token + (i + 1), new Card(hands[player][i]));
+                    state.incrementNumberOfCardsDealt();
                 }
             }
             if (trump != null)
@@ -82,8 +83,15 @@ public class RulesEngineTests
     }
 
     [Fact]
-    public void APlayerFollowsTheSuitLedWhenHeHoldsItAndIsFreeWhenVoid()
+    public void NoCardIsPlayedBeforeTheDealIsCompleteThenAPlayerFollowsTheSuitLedWhenHeHoldsItAndIsFreeWhenVoid()
     {
+        Deal dealing = new Deal(A, B, C, new string[0], "Heart_King");
+        dealing.Lead("A");
+        SpriteRenderer personsCard = new GameObject("Card").AddComponent<SpriteRenderer>();
+        personsCard.sprite = new Sprite("Spade_Jack");
+        Assert.Empty(dealing.Allowed());
+        Assert.False(dealing.engine.allowedToSelectCard(personsCard, dealing.state, dealing.cardToPlayerWithToken, dealing.playerWithTokenToCard, dealing.positions, false));
+
         Deal deal = new Deal(A, B, C, D, "Heart_King");
         deal.Lead("B");
         Assert.Equal(B, deal.Allowed());
@@ -95,6 +103,8 @@ public class RulesEngineTests
         deal.Play("Diamond_Jack", "Spade_Jack");
 
         Assert.Equal(A.Skip(1), deal.Allowed());
+        personsCard.sprite = new Sprite("Club_Ten");
+        Assert.True(deal.engine.allowedToSelectCard(personsCard, deal.state, deal.cardToPlayerWithToken, deal.playerWithTokenToCard, deal.positions, false));
     }
 
     [Fact]

@@ -28,10 +28,12 @@ public class SingleTableTests
         return table.Output.Contains("Window: " + message);
     }
 
+    /* On this seed a card of the last deal was played for a computer player before the next deal was complete */
     [Fact]
     public void AMatchAgainstTheComputerIsPlayedToItsEndAndPlayedAgain()
     {
-        SingleTable table = start(0, 11);
+        SingleTable table = start(0, 5);
+        table.callToTrump = true;
         HashSet<string> dealers = new HashSet<string>();
         Assert.True(table.RunUntil(() =>
         {
@@ -120,24 +122,35 @@ public class SingleTableTests
         Assert.Equal(4, table.Match.getTeamTwoBallCards());
     }
 
-    [Fact]
-    public void AnIllegalCardIsFourBalledByTheComputerTeamOnceTheHandIsOver()
+    /* The person plays one illegal card, in the fifth hand, as soon as he can */
+    private static SingleTable playAnIllegalCardInTheFifthHand(int seed)
     {
-        SingleTable table = start(0, 5);
+        SingleTable table = start(0, seed);
         bool illegalCardPlayed = false;
         table.choosePersonsCard = allowed =>
         {
             List<Card> held = ThuneeRulesEngine.getRemainingCardsHeldByPlayer(table.State, table.Field<Dictionary<string, Card>>("playerWithTokenToCardMapper"), table.State.getCurrentPlayerToken());
-            Card illegal = held.FirstOrDefault(card => !allowed.Contains(card));
+            Card illegal = illegalCardPlayed || table.State.getRoundCounter() < 5 ? null : held.FirstOrDefault(card => !allowed.Contains(card));
             illegalCardPlayed = illegalCardPlayed || illegal != null;
             return (illegal ?? allowed[0]).getCardName();
         };
-
         Assert.True(table.RunUntil(() => illegalCardPlayed));
         Assert.DoesNotContain("Four Ball!", table.Output);
-        Assert.True(table.RunUntil(() => table.Output.Contains("SpeechBubbleTeam2Player1Text: Four Ball! Follow colour")));
-        Assert.True(table.RunUntil(() => popupSays(table, "Opponent team wins this round.")));
-        Assert.Equal(4, table.Match.getTeamTwoBallCards());
+        return table;
+    }
+
+    [Fact]
+    public void AnIllegalCardIsFourBalledOrMissedByTheComputerTeamOnceTheHandIsOver()
+    {
+        SingleTable claimed = playAnIllegalCardInTheFifthHand(5);
+        Assert.True(claimed.RunUntil(() => claimed.Output.Contains("SpeechBubbleTeam2Player1Text: Four Ball! Follow colour")));
+        Assert.True(claimed.RunUntil(() => popupSays(claimed, "Opponent team wins this round.")));
+        Assert.Equal(4, claimed.Match.getTeamTwoBallCards());
+
+        SingleTable missed = playAnIllegalCardInTheFifthHand(4);
+        Assert.True(missed.RunUntil(() => missed.State.isGameCompleted()));
+        Assert.Contains("SpeechBubbleTeam1Player1Text: Didn't catch me there ;)", missed.Output);
+        Assert.DoesNotContain("Four Ball!", missed.Output);
     }
 
     [Fact]

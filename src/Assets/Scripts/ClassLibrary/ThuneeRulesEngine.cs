@@ -20,6 +20,7 @@ namespace Assets.Scripts
         private const int POINTS_FOR_THE_LAST_HAND = 10;
         private const int POINTS_NEEDED_BY_THE_COUNTING_TEAM = 105;
         private const int BALLS_FOR_A_THUNEE = 4;
+        private const int CARDS_IN_A_DEAL = 24;
 
         /* The game state that has already been reported as a trumpless game */
         private ThuneeGameState trumplessGameState;
@@ -181,10 +182,16 @@ namespace Assets.Scripts
         }
 
         /*
-         * The current player must follow the suit that was led when he still holds a card of it
+         * No card is played before all 24 cards are dealt. The current player must follow the suit that was led
+         * when he still holds a card of it
          */
         public static List<Card> cardsAllowedToBePlayedForThisRound(ThuneeGameState thuneeGameState, Dictionary<string, Card> playerWithTokenToCardMapper)
         {
+            if (thuneeGameState.getNumberOfCardsDealt() < CARDS_IN_A_DEAL)
+            {
+                return new List<Card>();
+            }
+
             List<Card> cardsHeld = getRemainingCardsHeldByPlayer(thuneeGameState, playerWithTokenToCardMapper, thuneeGameState.getCurrentPlayerToken());
             Card cardLed = thuneeGameState.getCardsPlayedInRound()[0];
 
@@ -270,13 +277,13 @@ namespace Assets.Scripts
         }
 
         /*
-         * The person may pick up a card when it is his turn and the card is one he still holds; in a tutorial
-         * only a card that he may play now
+         * The person may pick up a card when the deal is complete, it is his turn and the card is one he still
+         * holds; in a tutorial only a card that he may play now
          */
         public bool allowedToSelectCard(SpriteRenderer cardSpriteRenderer, ThuneeGameState thuneeGameState, Dictionary<string, string> cardToPlayerWithTokenMapper,
             Dictionary<string, Card> playerWithTokenToCardMapper, PlayerPositions playerPositions, bool isTutorialMode)
         {
-            if (thuneeGameState == null || cardSpriteRenderer == null || cardSpriteRenderer.sprite == null ||
+            if (thuneeGameState == null || cardSpriteRenderer == null || cardSpriteRenderer.sprite == null || thuneeGameState.getNumberOfCardsDealt() < CARDS_IN_A_DEAL ||
                 !ThuneeUtility.TEAM_1_PLAYER_1.Equals(playerPositions.getPlayerThatIsHoldingThisToken(thuneeGameState.getCurrentPlayerToken())))
             {
                 return false;
@@ -306,12 +313,13 @@ namespace Assets.Scripts
         }
 
         /*
-         * The computer team claims the four-ball once the hand in which the illegal card was played is complete
+         * Each time a hand is complete after the person played an illegal card, the computer team decides whether
+         * to claim the four-ball: it may miss it, as a player may
          */
         public static bool decideWhetherToFourBallOpponent(ThuneeGameState thuneeGameState)
         {
             return thuneeGameState.getValidCardsThatShouldHaveBeenPlayedByUser().Count > 0 &&
-                   thuneeGameState.getNumberOFCardsPlayedInRound() == 0;
+                   thuneeGameState.getNumberOFCardsPlayedInRound() == 0 && UnityEngine.Random.Range(0, 2) == 0;
         }
 
         /*
