@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Multiplayer;
+using GooglePlayGames;
 using GooglePlayGames.BasicApi.Multiplayer;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -25,7 +26,10 @@ public class Host
     private readonly Dictionary<Text, string> textsShown = new Dictionary<Text, string>();
     private readonly List<KeyValuePair<Text, string>> textChanges = new List<KeyValuePair<Text, string>>();
     private readonly HashSet<GameObject> cardsInTheMiddle = new HashSet<GameObject>();
+    private readonly Dictionary<GameObject, Vector3> cardsArriving = new Dictionary<GameObject, Vector3>();
     private readonly Dictionary<string, string> shown = new Dictionary<string, string>();
+    /* Frame time, which goes on while the game is paused */
+    private float unscaledTime;
     private float holdUntil;
 
     public Host(MonoBehaviour table, TextWriter output)
@@ -40,26 +44,52 @@ public class Host
     /* The scene that the table loaded (it ends the table), or null */
     public string LoadedScene { get { return SceneManager.lastLoadedScene; } }
 
-    public bool IsHolding { get { return Time.time < holdUntil || Engine.HasQueuedInput; } }
+    public bool IsHolding { get { return unscaledTime < holdUntil || Engine.HasQueuedInput; } }
 
     public void RunFrame()
     {
+        unscaledTime += FRAME_SECONDS;
         Engine.RunFrame(FRAME_SECONDS);
+        /* A card in the middle has been taken by the table once it stays for a frame where it was put */
+        foreach (GameObject card in Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(InTheMiddle).ToList())
+        {
+            bool taken = cardsArriving.TryGetValue(card, out Vector3 before) && Vector3.Distance(before, card.transform.position) == 0;
+            cardsArriving[card] = card.transform.position;
+            if (taken && cardsInTheMiddle.Add(card)) output.WriteLine("Card in the middle: " + card.tag + " (" + PlayerAt(card.transform.position) + ")");
+        }
         Report();
     }
 
-    /* Carries out one typed command; false for quit */
+    /* Carries out one typed command; false for quit. What a button's handler throws is logged as in a frame */
     public bool Execute(string line)
     {
         string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
         string argument = words.Length > 1 ? words[1] : null;
-        switch (words[0])
+        try
+        {
+            return Execute(words[0], argument, words.Length > 2 ? words[2] : null);
+        }
+        catch (Exception e)
+        {
+            Engine.LogError(line.Trim(), e is TargetInvocationException ? e.InnerException : e);
+            return true;
+        }
+    }
+
+    private bool Execute(string command, string argument, string secondArgument)
+    {
+        switch (command)
         {
             case "quit":
                 return false;
             case "wait":
-                holdUntil = Time.time + float.Parse(argument, CultureInfo.InvariantCulture);
+                if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                {
+                    output.WriteLine("Command not understood.");
+                    break;
+                }
+                holdUntil = unscaledTime + seconds;
                 break;
             case "play":
                 Touch(FindCard(argument), true);
@@ -68,19 +98,19 @@ public class Host
                 Touch(GameObject.FindGameObjectsWithTag("TrumpCard").FirstOrDefault(o => o.GetComponent<SpriteRenderer>().sprite.name == argument), false);
                 break;
             case "click":
-                Click(argument, words.Length > 2 ? words[2] : null);
+                Click(argument, secondArgument);
                 break;
             case "show":
                 Show();
                 break;
             case "invite":
-                ThuneeMultiplayerManager.CreateWithInvitationScreen();
-                break;
             case "inbox":
-                ThuneeMultiplayerManager.AcceptFromInbox();
-                break;
             case "accept":
-                table.GetComponent<ThuneeMultiplayerManager>().UpdateInvitation();
+                /* the multiplayer menu's buttons, on their canvas until the game is set up */
+                if (!Shows(GameObject.FindGameObjectWithTag("MulitplayerButtonCanvas"))) output.WriteLine("No such button.");
+                else if (command == "invite") ThuneeMultiplayerManager.CreateWithInvitationScreen();
+                else if (command == "inbox") ThuneeMultiplayerManager.AcceptFromInbox();
+                else table.GetComponent<ThuneeMultiplayerManager>().UpdateInvitation();
                 break;
             default:
                 output.WriteLine("Unknown command.");
@@ -112,21 +142,38 @@ public class Host
         Engine.QueueTouches(new Touch(TouchPhase.Ended, at.x, at.y));
     }
 
-    /* A scene button wired to the table script's public method; the argument is also the pressed button's tag */
+    /*
+     * A scene button wired to a scene script's public method, pressed only while it shows, as Unity delivers a press;
+     * the argument is also the pressed button's tag
+     */
     private void Click(string method, string argument)
     {
-        MethodInfo wired = table.GetType().GetMethod(method ?? string.Empty, BindingFlags.Public | BindingFlags.Instance);
-        if (wired == null)
+        if (!Tables.WiredButtons.TryGetValue(method + " " + argument, out string buttonTag) && !Tables.WiredButtons.TryGetValue(method ?? string.Empty, out buttonTag) ||
+            !Shows(GameObject.FindGameObjectWithTag(buttonTag)))
         {
             output.WriteLine("No such button.");
             return;
         }
+        MonoBehaviour script = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().First(s => s.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance) != null);
+        MethodInfo wired = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
         GameObject pressed = new GameObject(argument ?? method);
         pressed.tag = argument ?? method;
         pressed.SetActive(false);
         EventSystem.current.currentSelectedGameObject = pressed;
-        wired.Invoke(table, wired.GetParameters().Length == 0 ? null : new object[] { argument });
+        ParameterInfo[] parameters = wired.GetParameters();
+        wired.Invoke(script, parameters.Length == 0 ? null : new[] { Convert.ChangeType(argument, parameters[0].ParameterType, CultureInfo.InvariantCulture) });
         Report();
+    }
+
+    /* A button shows while its object is active, every canvas it is on is enabled and it is interactable */
+    private static bool Shows(GameObject button)
+    {
+        if (button == null) return false;
+        for (Transform on = button.transform; on != null; on = on.parent)
+        {
+            if (on.GetComponent<Canvas>() != null && !on.GetComponent<Canvas>().enabled) return false;
+        }
+        return button.GetComponent<Button>() == null || button.GetComponent<Button>().interactable;
     }
 
     private void Show()
@@ -194,10 +241,6 @@ public class Host
     private void Report()
     {
         ReportTexts();
-        foreach (GameObject card in Tables.CardNames.SelectMany(GameObject.FindGameObjectsWithTag).Where(InTheMiddle))
-        {
-            if (cardsInTheMiddle.Add(card)) output.WriteLine("Card in the middle: " + card.tag + " (" + PlayerAt(card.transform.position) + ")");
-        }
         Changed("Window", GUI.windowTitle);
         Changed("Buttons", Buttons());
         Changed("Trump card", Sprite("CardSelectedForTrump"));
@@ -213,7 +256,20 @@ public class Host
             Changed(place + " emoji", emoji == null || !emoji.enabled || emoji.sprite == null ? null : emoji.sprite.name);
         }
         Changed("Balls", table is GuiScript ? "your team " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamOneBallCards() +
-            ", opponents " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamTwoBallCards() : null);
+            ", opponents " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamTwoBallCards() :
+            "team 1 " + BallsShown("Heart_Six", MultiplayerThuneeUtility.teamOneBallCardDictionary) + ", team 2 " + BallsShown("Diamond_Six", MultiplayerThuneeUtility.teamTwoBallCardDictionary));
+        foreach (KeyValuePair<string, double> achievement in PlayGamesPlatform.Instance.achievements.ToList()) Changed("Achievement " + achievement.Key, achievement.Value + "%");
+        foreach (KeyValuePair<string, long> leaderboard in PlayGamesPlatform.Instance.leaderboards.ToList()) Changed("Leaderboard " + leaderboard.Key, leaderboard.Value.ToString());
+    }
+
+    /* The balls of a team, from where updateTeamBallCards put its ball card on top of the pile (turned and moved for 1 and 7) */
+    private static int BallsShown(string ballCard, Dictionary<int, float[]> ballCardPositions)
+    {
+        GameObject card = GameObject.FindGameObjectWithTag(ballCard);
+        if (card == null || card.transform.position.z != -2.5f) return 0;
+        Vector3 at = card.transform.position;
+        return ballCardPositions.FirstOrDefault(p => Math.Abs(p.Value[0] - (p.Key == 1 || p.Key == 7 ? 0.13f : 0) - at.x) < 0.001f &&
+            Math.Abs(p.Value[1] - (p.Key == 1 || p.Key == 7 ? 0.05f : 0) - at.y) < 0.001f).Key;
     }
 
     private static string Sprite(string tag)

@@ -82,6 +82,7 @@ public static class Program
         Stopwatch clock = Stopwatch.StartNew();
         for (long frame = 0; host.LoadedScene == null; frame++)
         {
+            host.RunFrame();
             if (!host.IsHolding)
             {
                 if (lines.TryTake(out string line))
@@ -93,7 +94,6 @@ public static class Program
                     break;
                 }
             }
-            host.RunFrame();
             double ahead = frame * Host.FRAME_SECONDS / speed - clock.Elapsed.TotalSeconds;
             if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
         }

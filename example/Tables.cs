@@ -20,6 +20,9 @@ public static class Tables
     public static readonly string[] Emojis = MultiplayerMessageMapper.emojiToMessageByteMapper.Keys.ToArray();
     public static readonly string[] JodhiButtons = { "20", "20-20", "20-30", "20-40", "20-50", "30", "30-40", "40", "50" };
 
+    /* The scene's buttons: "METHOD" or "METHOD ARG" wired to the button object of that tag */
+    public static readonly Dictionary<string, string> WiredButtons = new Dictionary<string, string>();
+
     public static List<Sprite> Sprites(IEnumerable<string> names)
     {
         return names.Select(name => new Sprite(name)).ToList();
@@ -63,17 +66,26 @@ public static class Tables
     /* The objects that both tables find by tag */
     private static void BuildCommonObjects()
     {
+        WiredButtons.Clear();
         foreach (string player in new[] { "Team1Player1", "Team1Player2", "Team2Player1", "Team2Player2" })
         {
             With<SpriteRenderer>("SpeechBubble" + player);
             With<Text>("SpeechBubble" + player + "Text");
         }
-        With<Text>("GenericButtonText", Object("GenericButton").transform);
-        With<Text>("GenericButtonText2", Object("GenericButton2").transform);
+        Transform genericButtons = With<Canvas>("GenericButtonCanvas").transform;
+        With<Text>("GenericButtonText", Object("GenericButton", genericButtons).transform);
+        With<Text>("GenericButtonText2", Object("GenericButton2", genericButtons).transform);
+        Wire("genericButtonProcessor GenericButton", "GenericButton");
+        Wire("genericButtonProcessor GenericButton2", "GenericButton2");
         With<Text>("TrumpCardSelectedText");
         With<SpriteRenderer>("CardSelectedForTrump");
         With<Canvas>("TrumpCanvas").enabled = false;
         With<SpriteRenderer>("TrumpBackground");
+    }
+
+    private static void Wire(string method, string buttonTag)
+    {
+        WiredButtons[method] = buttonTag;
     }
 
     /* A camera, and under it the object that will carry the table script, inactive until its fields are set */
@@ -89,7 +101,11 @@ public static class Tables
     private static Canvas JodhiButtonCanvas()
     {
         Canvas jodhiCanvas = With<Canvas>("JodhiCanvas");
-        foreach (string jodhi in JodhiButtons) With<Button>("Jodhi" + jodhi, jodhiCanvas.transform);
+        foreach (string jodhi in JodhiButtons)
+        {
+            With<Button>("Jodhi" + jodhi, jodhiCanvas.transform);
+            Wire("CallingTheseJodhiValues " + jodhi, "Jodhi" + jodhi);
+        }
         jodhiCanvas.enabled = false;
         return jodhiCanvas;
     }
@@ -103,7 +119,7 @@ public static class Tables
             { "StandardBallCardSprites", Sprites(BallCardNames) }, { "ThuneeLeagueBallCardSprites", Sprites(BallCardNames) },
             { "StandardCardBackSprite", new Sprite(CARD_BACK) }, { "ThuneeLeagueCardBackSprite", new Sprite(CARD_BACK) },
             { "StandardUnknownSprite", new Sprite(UNKNOWN_CARD) }, { "ThuneeLeagueUnknownSprite", new Sprite(UNKNOWN_CARD) },
-            { "DealerChipSprite", new Sprite(DEALER_CHIP) }, { "GenericButtonCanvas", With<Canvas>("GenericButtonCanvas") },
+            { "DealerChipSprite", new Sprite(DEALER_CHIP) }, { "GenericButtonCanvas", GameObject.FindGameObjectWithTag("GenericButtonCanvas").GetComponent<Canvas>() },
             { "ButtonCanvasForJodhiCalls", JodhiButtonCanvas() }
         };
         foreach (KeyValuePair<string, object> field in fields) table.GetType().GetField(field.Key).SetValue(table, field.Value);
@@ -120,6 +136,12 @@ public static class Tables
         With<Canvas>("PlayAgainButtonCanvas");
         With<Image>("PausePlayButton");
         Object("ButtonFastFoward");
+        Object("ButtonBack");
+        Wire("playAgain", "PlayAgainButtonCanvas");
+        Wire("ButtonPauseUnpause", "PausePlayButton");
+        Wire("ButtonFastForwardSpeedUp", "ButtonFastFoward");
+        Wire("ButtonFastForwardSpeedDown", "ButtonFastFoward");
+        Wire("ButtonBack", "ButtonBack");
         With<Text>("TeamScore");
         With<Text>("OpponentTeamScore");
         GameObject scriptObject = ScriptObject();
@@ -146,11 +168,19 @@ public static class Tables
         With<Text>("Team1_BallCards_Label");
         With<Text>("Team2_BallCards_Label");
         With<Canvas>("ExitDialogCanvas");
+        Object("ExitButton");
         With<Canvas>("MulitplayerButtonCanvas");
         Object("EmojiCanvasPanel", Object("EmojiCanvas").transform);
         With<Canvas>("PlayAgainCanvas");
         Object("LogggerInfoBox");
         With<Canvas>("4BallCanvas").enabled = false;
+        Wire("switchExitDialogBox", "ExitButton");
+        Wire("ExitGame", "ExitDialogCanvas");
+        Wire("switchEmojiPanel", "EmojiCanvas");
+        Wire("sendEmojiToOtherPlayers", "EmojiCanvasPanel");
+        Wire("PlayGameAgain", "PlayAgainCanvas");
+        Wire("DoNotPlayGameAgainExitGame", "PlayAgainCanvas");
+        Wire("FourBall", "4BallCanvas");
 
         GameObject scriptObject = ScriptObject();
         MultiplayerGuiScript table = scriptObject.AddComponent<MultiplayerGuiScript>();

@@ -95,6 +95,9 @@ namespace GooglePlayGames
             receiver.IsBackground = true;
             receiver.Start();
             Engine.frameStarted += Poll;
+            /* Google Play tells the others when a player's app closes (or is stopped with Ctrl-C) */
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => SendLeave();
+            Console.CancelKeyPress += (sender, e) => SendLeave();
         }
 
         /* Stops listening (for a test that plays seats in one process) */
@@ -171,15 +174,20 @@ namespace GooglePlayGames
         public void LeaveRoom()
         {
             if (roomId == null) return;
-            for (int s = 0; s < SEATS; s++)
-            {
-                if (s != seat) Send(s, LEAVE, w => { });
-            }
+            SendLeave();
             RealTimeMultiplayerListener leaver = listener;
             roomId = null;
             connected = false;
             listener = null;
             leaver.OnLeftRoom();
+        }
+
+        private void SendLeave()
+        {
+            for (int s = 0; roomId != null && socket != null && s < SEATS; s++)
+            {
+                if (s != seat) Send(s, LEAVE, w => { });
+            }
         }
 
         private void Join(string room, RealTimeMultiplayerListener roomListener)

@@ -744,7 +744,8 @@ namespace UnityEngine
             }
         }
 
-        private static void LogError(string where, Exception e)
+        /* Logs what a message (or a button's handler) threw, once per distinct error; the frame goes on */
+        public static void LogError(string where, Exception e)
         {
             string key = where + ": " + e.GetType().Name + ": " + e.Message;
             if (loggedErrors.Add(key))

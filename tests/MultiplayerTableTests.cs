@@ -126,6 +126,8 @@ public class MultiplayerTableTests
             room.Seat(2).SendToAll(MultiplayerMessageMapper.EMOJI_MESSAGE, (byte)MultiplayerMessageMapper.EMOJIS.EMOJI_3, room.Seat(2).player);
             Assert.True(room.RunUntil(() => room.Output.Contains("Top_Player emoji: Emoji_3")));
 
+            /* The match ends: the play-again buttons show */
+            MultiplayerGuiScript.updateStatusText(2);
             foreach (OtherSeat seat in room.seats) seat.SendToHost(MultiplayerMessageMapper.PLAY_AGAIN_DECISION, seat.player);
             room.host.Execute("click PlayGameAgain Thumbs_up");
             foreach (OtherSeat seat in room.seats)
