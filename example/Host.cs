@@ -21,6 +21,7 @@ public class Host
 {
     public const float FRAME_SECONDS = 0.01f;
 
+    /* The table's script, or null for the menu */
     private readonly MonoBehaviour table;
     private readonly TextWriter output;
     private readonly Dictionary<Text, string> textsShown = new Dictionary<Text, string>();
@@ -256,8 +257,13 @@ public class Host
             Changed(place + " emoji", emoji == null || !emoji.enabled || emoji.sprite == null ? null : emoji.sprite.name);
         }
         Changed("Balls", table is GuiScript ? "your team " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamOneBallCards() +
-            ", opponents " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamTwoBallCards() :
+            ", opponents " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamTwoBallCards() : table == null ? null :
             "team 1 " + BallsShown("Heart_Six", MultiplayerThuneeUtility.teamOneBallCardDictionary) + ", team 2 " + BallsShown("Diamond_Six", MultiplayerThuneeUtility.teamTwoBallCardDictionary));
+        OpenInfoBox infoBox = UnityEngine.Object.FindObjectsOfType<OpenInfoBox>().FirstOrDefault();
+        if (infoBox != null && infoBox.container != null && Math.Abs(infoBox.container.localScale.x - 0.5f) > 0.49f)
+        {
+            Changed("Info box", infoBox.container.localScale.x > 0.5f ? "open" : "closed");
+        }
         foreach (KeyValuePair<string, double> achievement in PlayGamesPlatform.Instance.achievements.ToList()) Changed("Achievement " + achievement.Key, achievement.Value + "%");
         foreach (KeyValuePair<string, long> leaderboard in PlayGamesPlatform.Instance.leaderboards.ToList()) Changed("Leaderboard " + leaderboard.Key, leaderboard.Value.ToString());
     }
@@ -280,6 +286,7 @@ public class Host
 
     private string Buttons()
     {
+        if (table == null) return null;
         List<string> buttons = new List<string>();
         Canvas generic = (Canvas)table.GetType().GetField("GenericButtonCanvas").GetValue(table);
         if (generic.enabled)

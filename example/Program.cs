@@ -11,7 +11,7 @@ using GooglePlayGames;
 using UnityEngine;
 
 /*
- * dotnet run --project example -- single [SEED] | tutorial N [SEED]
+ * dotnet run --project example -- single [SEED] | tutorial N [SEED] | multiplayer SEAT [SEED] | menu
  *   options: --speed X (game time runs X times real time), --deck 0|1 (standard or Thunee League),
  *   --sound 0|1. PlayerPrefs are kept in the file named by THUNEE_PLAYER_PREFS (by default in the user's
  *   application data), so that a match left with Back is resumed at the next start.
@@ -61,9 +61,14 @@ public static class Program
             table = Tables.BuildMultiplayer();
             seedAt = 2;
         }
+        else if (args.Count > 0 && args[0] == "menu")
+        {
+            table = null;
+            Tables.BuildMenu();
+        }
         else
         {
-            Console.Error.WriteLine("usage: single [SEED] | tutorial 1|2|3 [SEED] | multiplayer 0|1|2|3 [SEED]  [--speed X] [--deck 0|1] [--sound 0|1]");
+            Console.Error.WriteLine("usage: single [SEED] | tutorial 1|2|3 [SEED] | multiplayer 0|1|2|3 [SEED] | menu  [--speed X] [--deck 0|1] [--sound 0|1]");
             return 2;
         }
         if (args.Count > seedAt) UnityEngine.Random.InitState(int.Parse(args[seedAt]));
@@ -97,7 +102,7 @@ public static class Program
             double ahead = frame * Host.FRAME_SECONDS / speed - clock.Elapsed.TotalSeconds;
             if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
         }
-        Engine.SendMessage(table, "OnApplicationQuit");
+        if (table != null) Engine.SendMessage(table, "OnApplicationQuit");
         PlayerPrefs.Save();
         return 0;
     }

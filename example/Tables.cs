@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Multiplayer;
 using UnityEngine;
@@ -123,6 +124,19 @@ public static class Tables
             { "ButtonCanvasForJodhiCalls", JodhiButtonCanvas() }
         };
         foreach (KeyValuePair<string, object> field in fields) table.GetType().GetField(field.Key).SetValue(table, field.Value);
+    }
+
+    /* Of the main menu's scene, the objects that its links and its info box need */
+    public static void BuildMenu()
+    {
+        Engine.Clear();
+        WiredButtons.Clear();
+        Object("Links").AddComponent<URL>();
+        foreach (MethodInfo link in typeof(URL).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) Wire(link.Name, "Links");
+        GameObject infoBox = Object("InfoBox");
+        Object("InfoBoxContainer", infoBox.transform).AddComponent<RectTransform>().localScale = new Vector3(0, 0, 1);
+        infoBox.AddComponent<OpenInfoBox>();
+        Wire("OnPointerClick", "InfoBox");
     }
 
     public static GuiScript BuildSingle(int gameSwitch)
