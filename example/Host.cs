@@ -258,7 +258,7 @@ public class Host
         }
         Changed("Balls", table is GuiScript ? "your team " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamOneBallCards() +
             ", opponents " + ThuneeMatchState.getThuneeMatchStateInstance().getTeamTwoBallCards() : table == null ? null :
-            "team 1 " + BallsShown("Heart_Six", MultiplayerThuneeUtility.teamOneBallCardDictionary) + ", team 2 " + BallsShown("Diamond_Six", MultiplayerThuneeUtility.teamTwoBallCardDictionary));
+            "team 1 " + BallsShown("Heart_Six", "Team1_CardBack", MultiplayerThuneeUtility.teamOneBallCardDictionary) + ", team 2 " + BallsShown("Diamond_Six", "Team2_CardBack", MultiplayerThuneeUtility.teamTwoBallCardDictionary));
         OpenInfoBox infoBox = UnityEngine.Object.FindObjectsOfType<OpenInfoBox>().FirstOrDefault();
         if (infoBox != null && infoBox.container != null && Math.Abs(infoBox.container.localScale.x - 0.5f) > 0.49f)
         {
@@ -268,13 +268,17 @@ public class Host
         foreach (KeyValuePair<string, long> leaderboard in PlayGamesPlatform.Instance.leaderboards.ToList()) Changed("Leaderboard " + leaderboard.Key, leaderboard.Value.ToString());
     }
 
-    /* The balls of a team, from where updateTeamBallCards put its ball card on top of the pile (turned and moved for 1 and 7) */
-    private static int BallsShown(string ballCard, Dictionary<int, float[]> ballCardPositions)
+    /*
+     * The balls of a team, from where updateTeamBallCards put its ball card on top of the pile (moved for 1 and 7):
+     * from 6 on, the card back lies under it
+     */
+    private static int BallsShown(string ballCard, string cardBack, Dictionary<int, float[]> ballCardPositions)
     {
         GameObject card = GameObject.FindGameObjectWithTag(ballCard);
         if (card == null || card.transform.position.z != -2.5f) return 0;
         Vector3 at = card.transform.position;
-        return ballCardPositions.FirstOrDefault(p => Math.Abs(p.Value[0] - (p.Key == 1 || p.Key == 7 ? 0.13f : 0) - at.x) < 0.001f &&
+        bool fromSix = GameObject.FindGameObjectWithTag(cardBack).transform.position.z > 0;
+        return ballCardPositions.FirstOrDefault(p => p.Key >= 6 == fromSix && Math.Abs(p.Value[0] - (p.Key == 1 || p.Key == 7 ? 0.13f : 0) - at.x) < 0.001f &&
             Math.Abs(p.Value[1] - (p.Key == 1 || p.Key == 7 ? 0.05f : 0) - at.y) < 0.001f).Key;
     }
 

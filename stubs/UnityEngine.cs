@@ -37,7 +37,6 @@ namespace UnityEngine
             float length = Distance(this, new Vector3(0, 0, 0));
             if (length > 1e-5f) { x /= length; y /= length; z /= length; } else { x = y = z = 0; }
         }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Quaternion
@@ -74,9 +73,9 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
     public enum KeyCode { None, Escape }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -301,8 +300,6 @@ namespace UnityEngine
         public Vector3 position;
         public Vector3 localScale = new Vector3(1, 1, 1);
         public Quaternion rotation = new Quaternion(0, 0, 0, 1);
-        /* The rotation about z, in degrees, that Rotate has added up */
-        public float angle;
 
         public Transform parent
         {
@@ -315,7 +312,8 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(Vector3 eulerAngles) { angle += eulerAngles.z; }
+        /* Nothing here draws the rotation */
+        public void Rotate(Vector3 eulerAngles) { }
 
         public void Translate(float x, float y, float z, Space relativeTo)
         {
@@ -339,7 +337,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
     }
 
@@ -366,8 +363,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute;
-        public AudioClip lastClipPlayed;
-        public void PlayOneShot(AudioClip clip) { lastClipPlayed = clip; }
+        /* Nothing here plays sound */
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class Canvas : Behaviour { }
@@ -406,9 +403,9 @@ namespace UnityEngine
             {
                 BoxCollider box = obj.GetComponent<BoxCollider>();
                 if (box == null) continue;
-                Vector3 centre = obj.transform.position + box.center;
+                Vector3 centre = obj.transform.position;
                 if (Math.Abs(ray.origin.x - centre.x) <= box.size.x / 2 && Math.Abs(ray.origin.y - centre.y) <= box.size.y / 2
-                    && (nearest == null || centre.z < nearest.transform.position.z + nearest.center.z))
+                    && (nearest == null || centre.z < nearest.transform.position.z))
                 {
                     nearest = box;
                 }

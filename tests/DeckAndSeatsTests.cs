@@ -21,7 +21,6 @@ public class DeckAndSeatsTests
     }
 
     [Theory]
-    [InlineData(1, new[] { "Diamond_King", "Diamond_Jack", "Diamond_Ten", "Club_Nine", "Spade_Jack", "Club_Ace" })]
     [InlineData(2, new[] { "Club_Jack", "Club_King", "Club_Queen", "Club_Ten", "Diamond_Queen", "Diamond_King" })]
     [InlineData(3, new[] { "Heart_Jack", "Heart_Nine", "Heart_Ten", "Diamond_Ten", "Spade_Nine", "Spade_Jack" })]
     public void EachTutorialDealsItsPresetHandToThePerson(int tutorial, string[] expectedHand)

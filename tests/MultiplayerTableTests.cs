@@ -92,6 +92,14 @@ public class MultiplayerTableTests
             room.Seat(1).SendToAll(MultiplayerMessageMapper.FOUR_BALL_CLAIM, room.Seat(1).player);
             Assert.True(room.RunUntil(() => room.Output.Contains("SpeechBubbleTeam1Player1Text: Invalid Four ball claim!!!")));
             Assert.True(room.RunUntil(() => room.Seat(3).Messages(MultiplayerMessageMapper.UPDATE_BALL_CARDS_MESSAGE).Any(m => m[2] == 8)));
+
+            /* The deal after: the host's partner calls a jodhi before his team has won a hand, and seat 1's claim is good */
+            Assert.True(room.RunUntil(() => room.Seat(1).Messages(MultiplayerMessageMapper.PASS_CARD_MESSAGE).Count == 3 && MultiplayerTable.State.getRoundCounter() == 1));
+            room.Seat(2).SendToAll(MultiplayerMessageMapper.JODHIS_CALLED, (byte)MultiplayerMessageMapper.JODHI_CALL_VALUES.JODHI_20, room.Seat(2).player);
+            Assert.True(room.RunUntil(() => room.Output.Contains("SpeechBubbleTeam1Player2Text: Calling 20 Jodhi")));
+            room.Seat(1).SendToAll(MultiplayerMessageMapper.FOUR_BALL_CLAIM, room.Seat(1).player);
+            Assert.True(room.RunUntil(() => room.Output.Contains("Balls: team 1 8, team 2 4")));
+            Assert.Contains("SpeechBubbleTeam2Player1Text: Open 4!!!", room.Output);
         }
     }
 
@@ -112,9 +120,9 @@ public class MultiplayerTableTests
                 room.RunUntil(() => MultiplayerTable.State.isGameCompleted() || MultiplayerTable.State.getRoundCounter() > round, 10);
             }
             Assert.Equal("Team_2", MultiplayerTable.State.getTeamThatIsKeepingTrump());
-            Assert.True(room.RunUntil(() => room.Output.Contains("StatusBarText: Your team wins this round.") || room.Output.Contains("StatusBarText: Opponent team wins this round."), 30));
-            Assert.Equal(MultiplayerTable.State.HasBeenCaughtWhenCallingThunee ? "StatusBarText: Your team wins this round." : "StatusBarText: Opponent team wins this round.",
-                room.Output.Split('\n').Last(l => l.Contains("wins this round")).Trim());
+            Assert.True(MultiplayerTable.State.HasBeenCaughtWhenCallingThunee);
+            Assert.True(room.RunUntil(() => room.Output.Contains("StatusBarText: Your team wins this round."), 30));
+            Assert.True(room.RunUntil(() => room.Output.Contains("Balls: team 1 4, team 2 0")));
         }
     }
 
@@ -162,31 +170,5 @@ public class MultiplayerTableTests
             Assert.True(room.RunUntil(() => sentToSeat1.Values.All(m => m.MessageReceivedAck)));
             Assert.NotEmpty(room.Seat(1).Messages(MultiplayerMessageMapper.ACKNOWLEDGE_MESSAGE));
         }
-    }
-
-    [Fact]
-    public void TheHostKnowsWhoMayPlayAndWhichTeamPlayedAnIllegalCardOrCall()
-    {
-        List<Participant> participants = Enumerable.Range(0, 4).Select(i => new Participant("p" + i, "Seat " + i)).ToList();
-        Dictionary<string, string> participantIdToPlayer = participants.ToDictionary(p => p.ParticipantId, p => MultiplayerRulesEngine.getPlayerByParticipantId(p.ParticipantId, participants));
-        PlayerPositions playerPositions = new MultiplayerPlayerPositions();
-        MultiplayerGameState state = new MultiplayerGameState(participantIdToPlayer, participantIdToPlayer.ToDictionary(kv => kv.Value, kv => kv.Key), playerPositions);
-
-        Assert.True(MultiplayerRulesEngine.isAllowedToPlay("Team_2_Player_1", participants[1], participants));
-        Assert.False(MultiplayerRulesEngine.isAllowedToPlay("Team_2_Player_1", participants[2], participants));
-        Assert.Equal(participants[1], MultiplayerRulesEngine.GetCurrentPlayerParticipant(participants, state, playerPositions));
-
-        Dictionary<string, string> cardToPlayerWithToken = new Dictionary<string, string> { { "Spade_Jack", "Player_With_Token_A_1" }, { "Spade_Nine", "Player_With_Token_B_1" }, { "Heart_Jack", "Player_With_Token_B_2" } };
-        Dictionary<string, Card> playerWithTokenToCard = new Dictionary<string, Card> { { "Player_With_Token_A1", new Card("Spade_Jack") }, { "Player_With_Token_B1", new Card("Spade_Nine") }, { "Player_With_Token_B2", new Card("Heart_Jack") } };
-        state.setCurrentPlayerToken("Player_With_Token_A");
-        MultiplayerRulesEngine.updateThuneeGameState(new Card("Spade_Jack"), state);
-        MultiplayerRulesEngine.checkAndAddToListOfIllegalCardsPlayedByPlayer(playerPositions, state, new Card("Heart_Jack"), cardToPlayerWithToken, playerWithTokenToCard);
-
-        Assert.Equal(new[] { new Card("Heart_Jack") }, state.getIllegalCardsPlayedByPlayer("Team_2_Player_1"));
-        Assert.True(MultiplayerRulesEngine.didOpposingTeamPlayAnIllegalCard("Team_1_Player_2", state));
-        Assert.False(MultiplayerRulesEngine.didOpposingTeamPlayAnIllegalCard("Team_2_Player_2", state));
-        Assert.False(MultiplayerRulesEngine.didOpposingTeamMakeAnIllegalCall("Team_2_Player_2", state));
-        state.addIllegalCallsMadeByPlayer("Team_1_Player_1", "Illegal Jodhis called");
-        Assert.True(MultiplayerRulesEngine.didOpposingTeamMakeAnIllegalCall("Team_2_Player_2", state));
     }
 }

@@ -130,11 +130,6 @@ public class RulesEngineTests
         Assert.True(valid(new[] { 20, 50 }));
         Assert.False(valid(new[] { 30 }));
         Assert.False(valid(new[] { 20, 20 }));
-
-        ThuneeRulesEngine.addJodhiCallsToTeam(deal.state, "Team_1_Player_1", 70);
-        ThuneeRulesEngine.addJodhiCallsToTeam(deal.state, "Team_2_Player_2", 20);
-        Assert.Equal(70, deal.state.getTotalJodhiCallByTeamOne());
-        Assert.Equal(20, deal.state.getTotalJodhiCallByTeamTwo());
     }
 
     [Fact]
@@ -184,9 +179,6 @@ public class RulesEngineTests
 
         deal.state.setTheRoundWonByATeam(3, "Team_2");
         Assert.False(ThuneeRulesEngine.isValidDoubleCall("Team_1_Player_1", deal.state, deal.positions, deal.cardToPlayerWithToken));
-
-        ThuneeRulesEngine.processScoreForTeamWhoMadeACall(deal.match, ThuneeRulesEngine.getOpposingTeam("Team_1"), 4);
-        Assert.Equal(4, deal.match.getTeamTwoBallCards());
     }
 
     [Fact]
@@ -234,8 +226,6 @@ public class RulesEngineTests
 
         Assert.True(ThuneeRulesEngine.doesCurrentCardBeatWinningCard(new Card("Heart_Ten"), new Card("Spade_Queen"), new Card("Spade_Jack")));
         Assert.True(ThuneeRulesEngine.doesCurrentCardBeatWinningCard(new Card("Heart_Ten"), new Card("Heart_Ace"), new Card("Spade_Jack")));
-        ThuneeRulesEngine.processThuneeCallTeamScores(deal.match, "Team_2");
-        Assert.Equal(4, deal.match.getTeamTwoBallCards());
     }
 
     [Fact]

@@ -108,6 +108,7 @@ public class SingleTableTests
         Assert.True(table.RunUntil(() => popupSays(table, "Your team wins the match. Congratulations on completing this Tutorial")));
         Assert.Equal(new[] { "Team_1" }, table.State.getRoundsWonByEachTeam().Values.Distinct());
         Assert.Equal(8 + 4, table.Match.getTeamOneBallCards());
+        Assert.Equal(100, PlayGamesPlatform.Instance.achievements[GooglePlayGamesConstants.achievement_the_chosen_one]);
     }
 
     [Fact]
@@ -153,6 +154,41 @@ public class SingleTableTests
         Assert.DoesNotContain("Four Ball!", missed.Output);
     }
 
+    /* A match saved one ball from its end, as Back leaves it, resumed and played to its end */
+    private static SingleTable resumeAndFinishMatch(int teamOneBallCards, int teamTwoBallCards, int seed)
+    {
+        PlayerPreferencesUtility.saveBallCardState(teamOneBallCards, teamTwoBallCards);
+        SingleTable table = new SingleTable(0, seed);
+        Assert.True(table.RunUntil(() => ThuneeRulesEngine.checkIfMatchIsComplete(table.Match)));
+        return table;
+    }
+
+    [Fact]
+    public void AWonMatchAndALostOneMoveThePersonsCountersAndReportHisAchievementsAndLeaderboardScore()
+    {
+        PlayerPrefs.DeleteAll();
+        PlayGamesPlatform platform = PlayGamesPlatform.Instance;
+        platform.achievements.Clear();
+        platform.leaderboards.Clear();
+
+        SingleTable won = resumeAndFinishMatch(11, 0, 1);
+        Assert.Equal(0, won.Match.getTeamTwoBallCards());
+        Assert.Equal(new Dictionary<string, double>
+        {
+            { GooglePlayGamesConstants.achievement_initiation, 100 }, { GooglePlayGamesConstants.achievement_loyalist, 1 },
+            { GooglePlayGamesConstants.achievement_unstoppable, 20 }, { GooglePlayGamesConstants.achievement_immortality, 2 },
+            { GooglePlayGamesConstants.achievement_clean_sweep, 100 }
+        }, platform.achievements);
+        Assert.Equal(1, platform.leaderboards[GooglePlayGamesConstants.leaderboard_most_single_player_matches_won]);
+
+        SingleTable lost = resumeAndFinishMatch(0, 11, 2);
+        Assert.True(lost.Match.getTeamTwoBallCards() >= 12);
+        Assert.Equal(2, platform.achievements[GooglePlayGamesConstants.achievement_loyalist]);
+        Assert.Equal(1, platform.leaderboards[GooglePlayGamesConstants.leaderboard_most_single_player_matches_won]);
+        Assert.Equal(new[] { 2, 1, 0 }, new[] { PlayerPreferencesUtility.MATCHES_PLAYED, PlayerPreferencesUtility.MATCHES_WON,
+            PlayerPreferencesUtility.NUMBER_OF_MATCHES_WON_IN_A_ROW }.Select(PlayerPreferencesUtility.getPrefValue));
+    }
+
     [Fact]
     public void ATrumplessDealIsDealtAgain()
     {
@@ -165,8 +201,13 @@ public class SingleTableTests
         Assert.Equal(0, table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards());
     }
 
+    private static void runFrames(SingleTable table, int frames)
+    {
+        for (int frame = 0; frame < frames; frame++) table.host.RunFrame();
+    }
+
     [Fact]
-    public void PauseAndFastForwardChangeGameTimeAndBackSavesTheMatchForTheNextStart()
+    public void PauseHoldsTheGameFastForwardRunsItFasterAndBackSavesTheMatchForTheNextStart()
     {
         string prefsFile = Path.GetTempFileName();
         Environment.SetEnvironmentVariable(PlayerPrefs.FILE_SETTING, prefsFile);
@@ -174,13 +215,18 @@ public class SingleTableTests
         {
             SingleTable table = start(0, 2);
             table.host.Execute("click ButtonPauseUnpause");
-            Assert.Equal(0, Time.timeScale);
             Assert.Contains("Hold the game!", table.Output);
+            runFrames(table, 1);
+            string countdown = GUI.windowTitle;
+            runFrames(table, 300);
+            Assert.Equal(countdown, GUI.windowTitle);
+
+            /* A second of frames runs the countdown down from 3 */
             table.host.Execute("click ButtonPauseUnpause");
             table.host.Execute("click ButtonFastForwardSpeedUp");
-            Assert.Equal(5, Time.timeScale);
+            runFrames(table, 100);
+            Assert.Contains(" 1 second(s)", table.Output);
             table.host.Execute("click ButtonFastForwardSpeedDown");
-            Assert.Equal(1, Time.timeScale);
 
             Assert.True(table.RunUntil(() => table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards() > 0));
             int[] balls = { table.Match.getTeamOneBallCards(), table.Match.getTeamTwoBallCards() };
@@ -205,7 +251,7 @@ public class SingleTableTests
     public void ATutorialStartsPausedWithItsStepsAndItsPresetHand()
     {
         SingleTable table = start(1);
-        Assert.Equal(0, Time.timeScale);
+        Assert.Contains("SpeechBubbleTeam1Player1Text: Hold the game!", table.Output);
         Assert.Contains("TutorialPanelText: " + ThuneeUtility.stepsForTutorialText[1], table.Output);
         Assert.Equal(new[] { 8, 7 }, new[] { table.Match.getTeamOneBallCards(), table.Match.getTeamTwoBallCards() });
 

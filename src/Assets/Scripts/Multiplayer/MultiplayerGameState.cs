@@ -12,7 +12,6 @@ namespace Assets.Scripts.Multiplayer
     public class MultiplayerGameState : ThuneeGameState
     {
         private Dictionary<string, string> participantIdToPlayerMapper;
-        private Dictionary<string, string> playerToParticipantIdMapper;
         private Dictionary<string, List<Card>> illegalCardsPlayedByPlayers = new Dictionary<string, List<Card>>();
         private Dictionary<string, List<String>> illegalCallsMadeByPlayers = new Dictionary<string, List<String>>();
         private bool hasFourBallBeenCalled = false;
@@ -29,7 +28,6 @@ namespace Assets.Scripts.Multiplayer
         public MultiplayerGameState(Dictionary<string, string> participantIdToPlayerMapper, Dictionary<string, string> playerToParticipantIdMapper, PlayerPositions playerPositions) : base(playerPositions)
         {
             this.participantIdToPlayerMapper = participantIdToPlayerMapper;
-            this.playerToParticipantIdMapper = playerToParticipantIdMapper;
             foreach (string player in MultiplayerRulesEngine.Players)
             {
                 illegalCardsPlayedByPlayers.Add(player, new List<Card>());
@@ -45,7 +43,6 @@ namespace Assets.Scripts.Multiplayer
         public Dictionary<string, bool> JodhisCalledByPlayers
         {
             get { return jodhisCalledByPlayers; }
-            set { jodhisCalledByPlayers = value; }
         }
 
         public void addIllegalCardsPlayedByPlayer(string player, Card illegalCard)

@@ -16,7 +16,6 @@ namespace Assets.Scripts.Multiplayer
 
         public static List<Participant> InitialListOfThuneePlayersConnected
         {
-            get { return initialListOfThuneePlayersConnected; }
             set { initialListOfThuneePlayersConnected = value; }
         }
 
