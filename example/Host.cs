@@ -292,22 +292,12 @@ public class Host
     {
         if (table == null) return null;
         List<string> buttons = new List<string>();
-        Canvas generic = (Canvas)table.GetType().GetField("GenericButtonCanvas").GetValue(table);
-        if (generic.enabled)
-        {
-            buttons.Add("[" + GameObject.FindGameObjectWithTag("GenericButtonText").GetComponent<Text>().text + "]");
-            GameObject second = GameObject.FindGameObjectWithTag("GenericButton2");
-            if (second != null) buttons.Add("[" + second.transform.FindChild("GenericButtonText2").GetComponent<Text>().text + "]");
-        }
-        Canvas jodhi = (Canvas)table.GetType().GetField("ButtonCanvasForJodhiCalls").GetValue(table);
-        if (jodhi.enabled)
-        {
-            buttons.AddRange(Tables.JodhiButtons.Where(j => GameObject.FindGameObjectWithTag("Jodhi" + j).GetComponent<Button>().interactable).Select(j => "[Jodhi " + j + "]"));
-        }
+        if (Shows(GameObject.FindGameObjectWithTag("GenericButton"))) buttons.Add("[" + GameObject.FindGameObjectWithTag("GenericButtonText").GetComponent<Text>().text + "]");
+        if (Shows(GameObject.FindGameObjectWithTag("GenericButton2"))) buttons.Add("[" + GameObject.FindGameObjectWithTag("GenericButtonText2").GetComponent<Text>().text + "]");
+        buttons.AddRange(Tables.JodhiButtons.Where(j => Shows(GameObject.FindGameObjectWithTag("Jodhi" + j))).Select(j => "[Jodhi " + j + "]"));
         foreach (string canvas in new[] { "PlayAgainButtonCanvas", "PlayAgainCanvas", "4BallCanvas" })
         {
-            GameObject obj = GameObject.FindGameObjectWithTag(canvas);
-            if (obj != null && obj.GetComponent<Canvas>().enabled) buttons.Add("[" + canvas.Replace("ButtonCanvas", "").Replace("Canvas", "") + "]");
+            if (Shows(GameObject.FindGameObjectWithTag(canvas))) buttons.Add("[" + canvas.Replace("ButtonCanvas", "").Replace("Canvas", "") + "]");
         }
         return buttons.Count == 0 ? "none" : string.Join(" ", buttons);
     }
