@@ -142,6 +142,8 @@ public class MultiplayerTable : IDisposable
     public MultiplayerTable(int seed, Action<OtherSeat[]> beforeTheDeal = null)
     {
         PlayerPrefs.DeleteAll();
+        /* as on a new start of the game: the seats keep the dealer's place from one match to the next */
+        MultiplayerGuiScript.playerPositions = new MultiplayerPlayerPositions();
         UnityEngine.Random.InitState(seed);
         Engine.errorLog = output;
         table = Tables.BuildMultiplayer();
@@ -180,6 +182,17 @@ public class MultiplayerTable : IDisposable
         List<Card> allowed = ThuneeRulesEngine.cardsAllowedToBePlayedForThisRound(State, playerWithTokenToCard());
         host.Execute("play " + allowed[0].getCardName());
         RunUntil(() => !host.IsHolding);
+    }
+
+    /* The host seat plays each of its turns until the deal is complete */
+    public void HostPlaysTheDealOut()
+    {
+        for (int round = 1; !State.isGameCompleted(); round++)
+        {
+            Xunit.Assert.True(RunUntil(() => State.isGameCompleted() || MultiplayerGuiScript.currentPlayersTurn == "Team_1_Player_1" && MultiplayerGuiScript.canPlayCard));
+            if (!State.isGameCompleted()) HostPlays();
+            RunUntil(() => State.isGameCompleted() || State.getRoundCounter() > round, 10);
+        }
     }
 
     public static Dictionary<string, Card> playerWithTokenToCard()

@@ -113,16 +113,35 @@ public class MultiplayerTableTests
             Assert.True(room.RunUntil(() => MultiplayerTable.State.getThuneeCallMode()));
             Assert.Contains("SpeechBubbleTeam2Player1Text: Thunee!", room.Output);
 
-            for (int round = 1; !MultiplayerTable.State.isGameCompleted(); round++)
-            {
-                Assert.True(room.RunUntil(() => MultiplayerTable.State.isGameCompleted() || MultiplayerGuiScript.currentPlayersTurn == "Team_1_Player_1" && MultiplayerGuiScript.canPlayCard));
-                if (!MultiplayerTable.State.isGameCompleted()) room.HostPlays();
-                room.RunUntil(() => MultiplayerTable.State.isGameCompleted() || MultiplayerTable.State.getRoundCounter() > round, 10);
-            }
+            room.HostPlaysTheDealOut();
             Assert.Equal("Team_2", MultiplayerTable.State.getTeamThatIsKeepingTrump());
             Assert.True(MultiplayerTable.State.HasBeenCaughtWhenCallingThunee);
             Assert.True(room.RunUntil(() => room.Output.Contains("StatusBarText: Your team wins this round."), 30));
             Assert.True(room.RunUntil(() => room.Output.Contains("Balls: team 1 4, team 2 0")));
+        }
+    }
+
+    /* On this seed the host holds the king of hearts and the other team no heart */
+    [Fact]
+    public void ATrumplessDealIsDealtAgainAndTheNewDealIsPlayedToItsResult()
+    {
+        using (MultiplayerTable room = new MultiplayerTable(16))
+        {
+            Assert.True(room.RunUntil(() => room.Output.Contains("Choose trump from:")));
+            room.host.Execute("trump Heart_King");
+
+            /* The third card shows the deal trumpless; the host plays the fourth a moment later */
+            Assert.True(room.RunUntil(() => room.Output.Contains("Trumpless game...")));
+            room.RunUntil(() => false, 1.5f);
+            room.HostPlays();
+            Assert.True(room.RunUntil(() => room.Seat(1).Messages(MultiplayerMessageMapper.PASS_CARD_MESSAGE).Count == 2));
+
+            /* The host keeps trump again */
+            Assert.True(room.RunUntil(() => room.Output.Split("Choose trump from:").Length == 3));
+            room.host.Execute("trump " + MultiplayerGuiScript.MyCards[0].getCardName());
+            room.HostPlaysTheDealOut();
+            Assert.True(room.RunUntil(() => room.Seat(1).Messages(MultiplayerMessageMapper.UPDATE_BALL_CARDS_MESSAGE).Count > 0, 30));
+            Assert.DoesNotContain("Exception", room.Output.Substring(room.Output.IndexOf("Trumpless game...")));
         }
     }
 

@@ -20,9 +20,9 @@ public class SingleTable
     public bool callToTrump;
     public Func<List<Card>, string> choosePersonsCard;
 
-    public SingleTable(int gameSwitch, int seed, List<Card> deck = null)
+    public SingleTable(int gameSwitch, int seed)
     {
-        typeof(GuiScript).GetField("singlePlayerCardDeck", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, deck);
+        typeof(GuiScript).GetField("singlePlayerCardDeck", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityEngine.Random.InitState(seed);
         Engine.errorLog = output;
         table = Tables.BuildSingle(gameSwitch);

@@ -9,10 +9,10 @@ using Xunit;
 
 public class SingleTableTests
 {
-    private static SingleTable start(int gameSwitch, int seed = 1, List<Card> deck = null)
+    private static SingleTable start(int gameSwitch, int seed = 1)
     {
         PlayerPrefs.DeleteAll();
-        return new SingleTable(gameSwitch, seed, deck);
+        return new SingleTable(gameSwitch, seed);
     }
 
     private static SingleTable startTutorial(int tutorial)
@@ -189,16 +189,23 @@ public class SingleTableTests
             PlayerPreferencesUtility.NUMBER_OF_MATCHES_WON_IN_A_ROW }.Select(PlayerPreferencesUtility.getPrefValue));
     }
 
+    /* On this seed the tenth deal is trumpless, found while its first hand is still being played */
     [Fact]
     public void ATrumplessDealIsDealtAgain()
     {
-        SingleTable table = start(0, 1, new ThuneeDeck(new List<Sprite>()).GetTrumplessCards());
+        SingleTable table = start(0, 12);
+        table.callToTrump = true;
+        Assert.True(table.RunUntil(() => popupSays(table, "Trumpless game..."), 10000));
         ThuneeGameState trumplessDeal = table.State;
+        int balls = table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards();
 
-        Assert.True(table.RunUntil(() => popupSays(table, "Trumpless game...")));
         Assert.Contains("No trump in hand", table.Output);
         Assert.True(table.RunUntil(() => table.State != trumplessDeal));
-        Assert.Equal(0, table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards());
+        Assert.Equal(balls, table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards());
+
+        /* The new deal is played to its balls with nothing of the void deal left running into it */
+        Assert.True(table.RunUntil(() => table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards() != balls));
+        Assert.DoesNotContain("Exception", table.Output);
     }
 
     private static void runFrames(SingleTable table, int frames)

@@ -1120,6 +1120,7 @@ public class GuiScript : MonoBehaviour
 
             messageForPopupWindow = "Trumpless game...";
             showGenericPopupWindow = true;
+            canPlayCard = false;
 
             StartCoroutine(waitTimeBeforeDealingAgain());
         }

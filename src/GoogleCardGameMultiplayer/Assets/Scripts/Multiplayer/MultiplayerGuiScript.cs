@@ -168,6 +168,7 @@ namespace Assets.Scripts.Multiplayer
 
         IEnumerator coroutine;
         private static bool enableStopCoroutine;
+        private static bool enableStopAllCoroutines;
         private static bool enableStartCoroutine;
         
 		
@@ -1164,6 +1165,12 @@ namespace Assets.Scripts.Multiplayer
 
         void Update()
         {
+            /* A new deal was dealt: nothing of the old deal may run on into it */
+            if (enableStopAllCoroutines)
+            {
+                enableStopAllCoroutines = false;
+                StopAllCoroutines();
+            }
             if (ThuneeMultiplayerManager.isTheHost() && multiplayerGameState != null)
             {
                 if (multiplayerGameState.getThuneeCallMode())
@@ -1847,6 +1854,8 @@ namespace Assets.Scripts.Multiplayer
 
         public static void destroyAllPlayableCards()
         {
+            translateToWinningTeam = false;
+            enableStopAllCoroutines = true;
             foreach (string cardName in MultiplayerThuneeUtility.cardNamesDictionary.Values)
             {
                 var cardObj = GameObject.FindGameObjectWithTag(cardName);
