@@ -28,6 +28,11 @@ public class SingleTableTests
         return table.Output.Contains("Window: " + message);
     }
 
+    private static int ballsGiven(SingleTable table)
+    {
+        return table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards();
+    }
+
     /* On this seed a card of the last deal was played for a computer player before the next deal was complete */
     [Fact]
     public void AMatchAgainstTheComputerIsPlayedToItsEndAndPlayedAgain()
@@ -50,7 +55,7 @@ public class SingleTableTests
         }
 
         table.host.Execute("click playAgain");
-        Assert.Equal(0, table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards());
+        Assert.Equal(0, ballsGiven(table));
         Assert.Equal(16, table.State.getNumberOfCardsDealt());
     }
 
@@ -197,14 +202,14 @@ public class SingleTableTests
         table.callToTrump = true;
         Assert.True(table.RunUntil(() => popupSays(table, "Trumpless game..."), 10000));
         ThuneeGameState trumplessDeal = table.State;
-        int balls = table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards();
+        int balls = ballsGiven(table);
 
         Assert.Contains("No trump in hand", table.Output);
         Assert.True(table.RunUntil(() => table.State != trumplessDeal));
-        Assert.Equal(balls, table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards());
+        Assert.Equal(balls, ballsGiven(table));
 
         /* The new deal is played to its balls with nothing of the void deal left running into it */
-        Assert.True(table.RunUntil(() => table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards() != balls));
+        Assert.True(table.RunUntil(() => ballsGiven(table) != balls));
         Assert.DoesNotContain("Exception", table.Output);
     }
 
@@ -235,7 +240,7 @@ public class SingleTableTests
             Assert.Contains(" 1 second(s)", table.Output);
             table.host.Execute("click ButtonFastForwardSpeedDown");
 
-            Assert.True(table.RunUntil(() => table.Match.getTeamOneBallCards() + table.Match.getTeamTwoBallCards() > 0));
+            Assert.True(table.RunUntil(() => ballsGiven(table) > 0));
             int[] balls = { table.Match.getTeamOneBallCards(), table.Match.getTeamTwoBallCards() };
             table.RunUntil(() => false, 6);
             string dealer = table.Positions.getPlayerWithTokenD();
