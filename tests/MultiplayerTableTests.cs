@@ -115,6 +115,8 @@ public class MultiplayerTableTests
 
             room.HostPlaysTheDealOut();
             Assert.Equal("Team_2", MultiplayerTable.State.getTeamThatIsKeepingTrump());
+            /* the trump that the caller's first card makes is sent once, not on every frame until the next card */
+            Assert.Single(room.Seat(2).Messages(MultiplayerMessageMapper.TRUMP_CARD_UPDATE_WHEN_CALLING_THUNEE_MESSAGE));
             Assert.True(MultiplayerTable.State.HasBeenCaughtWhenCallingThunee);
             Assert.True(room.RunUntil(() => room.Output.Contains("StatusBarText: Your team wins this round."), 30));
             Assert.True(room.RunUntil(() => room.Output.Contains("Balls: team 1 4, team 2 0")));

@@ -196,19 +196,19 @@ namespace Assets.Scripts.Multiplayer
 
         public static void AcceptFromInbox()
         {
-            thuneeMultiplayerManagerInstance = new ThuneeMultiplayerManager();
+            thuneeMultiplayerManagerInstance = new GameObject("ThuneeMultiplayerManager").AddComponent<ThuneeMultiplayerManager>();
             PlayGamesPlatform.Instance.RealTime.AcceptFromInbox(thuneeMultiplayerManagerInstance);
         }
 
         public static void AcceptInvitation(string invitationId)
         {
-            thuneeMultiplayerManagerInstance = new ThuneeMultiplayerManager();
+            thuneeMultiplayerManagerInstance = new GameObject("ThuneeMultiplayerManager").AddComponent<ThuneeMultiplayerManager>();
             PlayGamesPlatform.Instance.RealTime.AcceptInvitation(invitationId, thuneeMultiplayerManagerInstance);
         }
 
         public static void CreateWithInvitationScreen()
         {
-            thuneeMultiplayerManagerInstance = new ThuneeMultiplayerManager();
+            thuneeMultiplayerManagerInstance = new GameObject("ThuneeMultiplayerManager").AddComponent<ThuneeMultiplayerManager>();
             PlayGamesPlatform.Instance.RealTime.CreateWithInvitationScreen(MinOpponents, MaxOpponents, GameVariant, thuneeMultiplayerManagerInstance);
             PlayGamesPlatform.Instance.RealTime.ShowWaitingRoomUI();
         }

@@ -89,7 +89,7 @@ namespace Assets.Scripts.Multiplayer
         private const string CARD_PREFAB_PATH = "Prefabs/Card";
         private static List<GameObject> cardGameObjects = new List<GameObject>();
         public GUIStyle customGuiStyle = new GUIStyle();
-        Rect statusBar = new Rect(0, Screen.height - Screen.height / 10f, Screen.width / 6.5f, Screen.height * 0.0952381f);
+        Rect statusBar;
         private const string TRUMP_CANVAS = "TrumpCanvas";
         private const string TRUMP_CARD_PREFAB_PATH = "Prefabs/TrumpCard";
         private const string TRUMP_CARD_TAG = "TrumpCard";
@@ -170,6 +170,7 @@ namespace Assets.Scripts.Multiplayer
         private static bool enableStopCoroutine;
         private static bool enableStopAllCoroutines;
         private static bool enableStartCoroutine;
+        private static MultiplayerGameState gameStateWithTheThuneeTrumpShown;
         
 		
         public static MultiplayerMessageHelper multiplayerMessageHelper;
@@ -183,6 +184,7 @@ namespace Assets.Scripts.Multiplayer
             StatusBarText.text = "Invite friends to play or check your inbox for any expected invitations.";
             fixAspectRatioAccordingToScreenDimensions();
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
+            statusBar = new Rect(0, Screen.height - Screen.height / 10f, Screen.width / 6.5f, Screen.height * 0.0952381f);
             thuneeDeck = new ThuneeDeck(StandardCardSprites);
             
             
@@ -1642,11 +1644,14 @@ namespace Assets.Scripts.Multiplayer
 
         private void displayTrumpCardSelectedForThuneeCall()
         {
-            if (multiplayerGameState.getRoundCounter() == 1 && multiplayerGameState.getNumberOFCardsPlayedInRound() == 1)
+            /* Runs on every frame while the first card lies alone: the trump is shown once a deal */
+            if (multiplayerGameState.getRoundCounter() == 1 && multiplayerGameState.getNumberOFCardsPlayedInRound() == 1 &&
+                gameStateWithTheThuneeTrumpShown != multiplayerGameState)
             {
+                gameStateWithTheThuneeTrumpShown = multiplayerGameState;
+                thuneeRulesEngine.setTrumpForTheThuneeCalledInGame(multiplayerGameState);
                 string tokenOfPlayerHoldingTrump = ThuneeUtility.getTokenHeldByPlayerWithThisCard(cardToPlayerWithTokenMapper,
                                                         multiplayerGameState.getCardSelectedForTrump().getCardName());
-                thuneeRulesEngine.setTrumpForTheThuneeCalledInGame(multiplayerGameState);
                 ThuneeRulesEngine.updateTeamKeepingTrump(tokenOfPlayerHoldingTrump, 0, multiplayerGameState, playerPositions);
                 string playerHoldingTrump = playerPositions.getPlayerThatIsHoldingThisToken(tokenOfPlayerHoldingTrump);
                 Card[] cardsPlayed = multiplayerGameState.getCardsPlayedInRound();
@@ -1824,12 +1829,13 @@ namespace Assets.Scripts.Multiplayer
 
                     moveGameObjectFromCurrentPositionToTargetPosition(targetPositionOfObject, currentPositionOfGameObject, cardGameObject);
                 }
-                else 
+                else if (cardsPlayed.All(card => Vector3.Distance(GameObject.FindGameObjectWithTag(card.getCardName()).transform.position, targetPositionOfObject) <= 0.1f))
                 {
                     translateToWinningTeam = false;
                     destroyCardsPlayedInRoundFromScreen(cardsPlayed);
                     clearSpeechBubbles();
                     StartCoroutine(waitBeforeAllowingPlay(1));
+                    break;
                 }
             }            
         }
@@ -1953,8 +1959,8 @@ namespace Assets.Scripts.Multiplayer
         }
         private void transformCardBackToOriginalState()
         {
-            if(gameObjectToDrag.transform.position.x != dragObjectOriginal.x && 
-                gameObjectToDrag.transform.position.y != dragObjectOriginal.y &&
+            if(gameObjectToDrag.transform.position.x != dragObjectOriginal.x || 
+                gameObjectToDrag.transform.position.y != dragObjectOriginal.y ||
                 gameObjectToDrag.transform.position.z != dragObjectOriginal.z)
             {
                 //The card has movement
