@@ -67,7 +67,7 @@ public class GuiScript : MonoBehaviour
 	public Sprite StandardCardBackSprite = new Sprite();
 	public Sprite ThuneeLeagueCardBackSprite = new Sprite();
 
-    Rect callToTrumpWindow = new Rect(Screen.width * 0.25f, Screen.height - Screen.height / 2.5f, Screen.width * 0.5f, Screen.height * 0.0952381f);
+    Rect callToTrumpWindow;
 
     private float doubleClickStartTime = 0;
     public float speed = 3.2f;
@@ -281,6 +281,7 @@ public class GuiScript : MonoBehaviour
         initialiseBallCardValuesAndDealer();
 		PlayerPreferencesUtility.updateSoundAccordingToPreference();
 		fixAspectRatioAccordingToScreenDimensions();
+        callToTrumpWindow = new Rect(Screen.width * 0.25f, Screen.height - Screen.height / 2.5f, Screen.width * 0.5f, Screen.height * 0.0952381f);
     }
 	
 	private void fixAspectRatioAccordingToScreenDimensions()
@@ -517,6 +518,7 @@ public class GuiScript : MonoBehaviour
             opposingTeamPlayerIndex = 0;
         } else
         {
+            stopTimerAndRemoveButton();
             bringUpTrumpSelectionScreen();
         }
 
@@ -601,7 +603,7 @@ public class GuiScript : MonoBehaviour
         messageForPopupWindow = CALL_THUNEE + "? ";
         showGenericPopupWindow = true;
         activateCallThuneeButton();
-        waitTimeBeforeRemovingGenericWindow();
+        StartCoroutine(waitTimeBeforeRemovingGenericWindow());
         allowThuneeToBeCalled = false;
         canPlayCard = true;
     }
@@ -1128,7 +1130,7 @@ public class GuiScript : MonoBehaviour
 
     private void transformCardBackToOriginalState()
     {
-        if (gameObjectToDrag.transform.position.x != dragObjectOriginal.x && gameObjectToDrag.transform.position.y != dragObjectOriginal.y && gameObjectToDrag.transform.position.z != dragObjectOriginal.z)
+        if (gameObjectToDrag.transform.position.x != dragObjectOriginal.x || gameObjectToDrag.transform.position.y != dragObjectOriginal.y || gameObjectToDrag.transform.position.z != dragObjectOriginal.z)
         {
             GetComponent<AudioSource>().PlayOneShot(CardChoiceAudioClip);
         }
