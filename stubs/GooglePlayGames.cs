@@ -96,7 +96,7 @@ namespace GooglePlayGames.Native.PInvoke
 
 namespace Com.Google.Android.Gms.Common.Api
 {
-    /* Bare declarations of the Android types that src/Android names: nothing calls them */
+    /* Bare declarations of the Android types that src/Com/Google/Android names: nothing calls them */
     public class Status { }
     public class GoogleApiClient { }
     public interface PendingResult<R> { }
