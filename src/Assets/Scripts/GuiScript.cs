@@ -925,21 +925,21 @@ public class GuiScript : MonoBehaviour
 
         if (ThuneeRulesEngine.checkIfFirstFourCardsAreAUniqueSuit(playerTrumpCards))
         {
-            float startingYValue = -2f;
+            float startingXCoord = -2f;
             for (int i = 0; i < 4; i++)
             {
-                displaySpriteOnScreen(startingYValue, -0.5f, -5f, getCardSpriteFromCardName(playerTrumpCards[i].getCardName()), TRUMP_CARD_PREFAB_PATH, "TrumpCard", false);
-                startingYValue++;
+                displaySpriteOnScreen(startingXCoord, -0.5f, -5f, getCardSpriteFromCardName(playerTrumpCards[i].getCardName()), TRUMP_CARD_PREFAB_PATH, "TrumpCard", false);
+                startingXCoord++;
             }
 
-            displaySpriteOnScreen(startingYValue, -0.5f, -5f, UnknownSprite, TRUMP_CARD_PREFAB_PATH, "TrumpCard", false);
+            displaySpriteOnScreen(startingXCoord, -0.5f, -5f, UnknownSprite, TRUMP_CARD_PREFAB_PATH, "TrumpCard", false);
         } else {
 
-            float startingYValue = -2.5f;
+            float startingXCoord = -2.5f;
             for (int i = 0; i < 4; i++)
             {
-                startingYValue++;
-                displaySpriteOnScreen(startingYValue, -0.5f, -5f, getCardSpriteFromCardName(playerTrumpCards[i].getCardName()), TRUMP_CARD_PREFAB_PATH, "TrumpCard", false);
+                startingXCoord++;
+                displaySpriteOnScreen(startingXCoord, -0.5f, -5f, getCardSpriteFromCardName(playerTrumpCards[i].getCardName()), TRUMP_CARD_PREFAB_PATH, "TrumpCard", false);
             }
         }
     }
@@ -1215,7 +1215,7 @@ public class GuiScript : MonoBehaviour
         trumpCardSelectedText.text = "Trump card selected for Thunee by " + playerNames[playerPositions.getPlayerThatIsHoldingThisToken(ThuneeUtility.getTokenHeldByPlayerWithThisCard(cardToPlayerWithTokenMapper, thuneeGameState.getCardSelectedForTrump().getCardName()))];
 
         string playerToken = ThuneeUtility.getTokenHeldByPlayerWithThisCard(cardToPlayerWithTokenMapper, thuneeGameState.getCardSelectedForTrump().getCardName());
-        bool checkOpponentCard = true;
+        bool thuneeCallCaught = true;
 
         thuneeRulesEngine.setTrumpForTheThuneeCalledInGame(thuneeGameState);
         Debug.Log("The trump card is - " + thuneeGameState.getCardSelectedForTrump().getCardName());
@@ -1228,12 +1228,12 @@ public class GuiScript : MonoBehaviour
             Card winningCard = cardsPlayedInRound[0];
             Card playerCard = cardsPlayedInRound[thuneeGameState.getNumberOFCardsPlayedInRound() - 1];
 
-            checkOpponentCard = ThuneeRulesEngine.doesCurrentCardBeatWinningCard(winningCard, playerCard, thuneeGameState.getCardSelectedForTrump());
+            thuneeCallCaught = ThuneeRulesEngine.doesCurrentCardBeatWinningCard(winningCard, playerCard, thuneeGameState.getCardSelectedForTrump());
 
-            if (checkOpponentCard)
+            if (thuneeCallCaught)
             {
-                string tokenFour = ThuneeUtility.getTokenHeldByPlayerWithThisCard(cardToPlayerWithTokenMapper, playerCard.getCardName());
-                callOutToSpeechBubble(playerPositions.getPlayerThatIsHoldingThisToken(tokenFour), "Caught");
+                string tokenOfPlayerWhoPlayedCard = ThuneeUtility.getTokenHeldByPlayerWithThisCard(cardToPlayerWithTokenMapper, playerCard.getCardName());
+                callOutToSpeechBubble(playerPositions.getPlayerThatIsHoldingThisToken(tokenOfPlayerWhoPlayedCard), "Caught");
                 ThuneeRulesEngine.processThuneeCallTeamScores(thuneeMatchState, "Team_2");
                 thuneeGameState.updateGameIndicatorToComplete();
             }
@@ -1971,10 +1971,10 @@ public class GuiScript : MonoBehaviour
 
     private void rearrangeCardsIfPossible()
     {
-        List<Card> playerTrumpCards = ThuneeRulesEngine.getRemainingCardsHeldByPlayer(thuneeGameState, playerWithTokenToCardMapper, thuneeGameState.getCurrentPlayerToken());
-        playerTrumpCards.Remove(new Card(gameObjectToDrag.tag));
+        List<Card> remainingCardsHeldByPlayer = ThuneeRulesEngine.getRemainingCardsHeldByPlayer(thuneeGameState, playerWithTokenToCardMapper, thuneeGameState.getCurrentPlayerToken());
+        remainingCardsHeldByPlayer.Remove(new Card(gameObjectToDrag.tag));
 
-        Dictionary<string, float[]> cardTagRange = getCoordinatesForEachCard(playerTrumpCards);
+        Dictionary<string, float[]> cardTagRange = getCoordinatesForEachCard(remainingCardsHeldByPlayer);
 
         foreach (string cardTag in cardTagRange.Keys)
         {

@@ -487,20 +487,20 @@ namespace Assets.Scripts.Multiplayer
             {
                 UpdateInfoLog("ACKNOWLEDGE_MESSAGE message received.");
                 /*
-                 * We send out a packet with the touchstampKey back to the person who sent this message
+                 * We send out a packet with the message id back to the person who sent this message
                  */
-                double touchStampKey = BitConverter.ToDouble(data, 1);
+                double messageId = BitConverter.ToDouble(data, 1);
                 byte[] messagePacket = new byte[data.Length];
                 messagePacket[0] = MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED;
-                byte[] touchStampKeyBytes = BitConverter.GetBytes(touchStampKey);
-                Buffer.BlockCopy(touchStampKeyBytes, 0, messagePacket, 1, touchStampKeyBytes.Length);
+                byte[] messageIdBytes = BitConverter.GetBytes(messageId);
+                Buffer.BlockCopy(messageIdBytes, 0, messagePacket, 1, messageIdBytes.Length);
                 sendMessageToParticipant(GetParticipantById(senderId), messagePacket, (short)15);
             }
             else if (data[0].Equals(MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED))
             {
                 UpdateInfoLog("MESSAGE_ACKNOWLEDGED message received.");
-                double touchStampKey = BitConverter.ToDouble(data, 1);
-                MultiplayerGuiScript.multiplayerMessageHelper.updateRecipientAckStatus(senderId, touchStampKey, true);
+                double messageId = BitConverter.ToDouble(data, 1);
+                MultiplayerGuiScript.multiplayerMessageHelper.updateRecipientAckStatus(senderId, messageId, true);
             }
             else if(data[0].Equals(MultiplayerMessageMapper.EMOJI_MESSAGE))
             {
@@ -745,20 +745,20 @@ namespace Assets.Scripts.Multiplayer
             {
                 UpdateInfoLog("ACKNOWLEDGE_MESSAGE message received.");
                 /*
-                 * We send out a packet with the touchstampKey back to the person who sent this message
+                 * We send out a packet with the message id back to the person who sent this message
                  */
-                double touchStampKey = BitConverter.ToDouble(data, 1);
+                double messageId = BitConverter.ToDouble(data, 1);
                 byte[] messagePacket = new byte[data.Length];
                 messagePacket[0] = MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED;
-                byte[] touchStampKeyBytes = BitConverter.GetBytes(touchStampKey);
-                Buffer.BlockCopy(touchStampKeyBytes, 0, messagePacket, 1, touchStampKeyBytes.Length);
+                byte[] messageIdBytes = BitConverter.GetBytes(messageId);
+                Buffer.BlockCopy(messageIdBytes, 0, messagePacket, 1, messageIdBytes.Length);
                 sendMessageToParticipant(GetParticipantById(senderId), messagePacket, (short)15);
             }
             else if (data[0].Equals(MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED))
             {
                 UpdateInfoLog("MESSAGE_ACKNOWLEDGED message received.");
-                double touchStampKey = BitConverter.ToDouble(data, 1);
-                MultiplayerGuiScript.multiplayerMessageHelper.updateRecipientAckStatus(senderId, touchStampKey, true);
+                double messageId = BitConverter.ToDouble(data, 1);
+                MultiplayerGuiScript.multiplayerMessageHelper.updateRecipientAckStatus(senderId, messageId, true);
             }
             else if(data[0].Equals(MultiplayerMessageMapper.EMOJI_MESSAGE))
             {

@@ -409,10 +409,10 @@ namespace Assets.Scripts.Multiplayer
         {
 			_audioSource.PlayOneShot(myPressButtonSoundAudioClip);
             GameObject.FindGameObjectWithTag("4BallCanvas").GetComponent<Canvas>().enabled = false;
-            string currentParticipantId = MultiplayerRulesEngine.getPlayerByParticipantId(ThuneeMultiplayerManager.GetSelf().ParticipantId, ThuneeMultiplayerManager.GetThuneePlayers());
-            ThuneeMultiplayerManager.messageOutToAll_CallOutSpeechBubble(currentParticipantId, "Four balled!!!");
+            string myPlayer = MultiplayerRulesEngine.getPlayerByParticipantId(ThuneeMultiplayerManager.GetSelf().ParticipantId, ThuneeMultiplayerManager.GetThuneePlayers());
+            ThuneeMultiplayerManager.messageOutToAll_CallOutSpeechBubble(myPlayer, "Four balled!!!");
 
-            ThuneeMultiplayerManager.messageOutToAll_FourBallClaim(currentParticipantId);
+            ThuneeMultiplayerManager.messageOutToAll_FourBallClaim(myPlayer);
         }
 
         public static void handleFourBallClaim(string playerWhoClaimedFourBall)
@@ -613,8 +613,8 @@ namespace Assets.Scripts.Multiplayer
         {
             GetComponent<AudioSource>().PlayOneShot(PressButtonSoundAudioClip);
             myButtonCanvasForJodhiCalls.enabled = false;
-            string currentParticipantId = MultiplayerRulesEngine.getPlayerByParticipantId(ThuneeMultiplayerManager.GetSelf().ParticipantId, ThuneeMultiplayerManager.GetThuneePlayers());
-            ThuneeMultiplayerManager.messageOut_JodhisCalled(jodhiCalledStringValue, currentParticipantId);
+            string myPlayer = MultiplayerRulesEngine.getPlayerByParticipantId(ThuneeMultiplayerManager.GetSelf().ParticipantId, ThuneeMultiplayerManager.GetThuneePlayers());
+            ThuneeMultiplayerManager.messageOut_JodhisCalled(jodhiCalledStringValue, myPlayer);
         }
 
         public static void updateJodhiCalled(string jodhiCalledStringValue, string playerThatCalledJodhis)
@@ -647,8 +647,8 @@ namespace Assets.Scripts.Multiplayer
         {
             if (!thuneeCallMode)
             {
-                string currentParticipantId = MultiplayerRulesEngine.getPlayerByParticipantId(ThuneeMultiplayerManager.GetSelf().ParticipantId, ThuneeMultiplayerManager.GetThuneePlayers());
-                if (currentParticipantId.Equals(currentPlayersTurn) && canPlayCard && canCurrentPlayerCallJodhis &&
+                string myPlayer = MultiplayerRulesEngine.getPlayerByParticipantId(ThuneeMultiplayerManager.GetSelf().ParticipantId, ThuneeMultiplayerManager.GetThuneePlayers());
+                if (myPlayer.Equals(currentPlayersTurn) && canPlayCard && canCurrentPlayerCallJodhis &&
                     currentRound != 1 && currentRound != 6 && currentRound != 7)
                 {
                     myButtonCanvasForJodhiCalls.enabled = true;
@@ -658,11 +658,11 @@ namespace Assets.Scripts.Multiplayer
                     myButtonCanvasForJodhiCalls.enabled = false;
                 }
 
-                if (currentParticipantId.Equals(currentPlayersTurn) && currentRound == 6 && canCallDouble && canCallKhanuck && canPlayCard)
+                if (myPlayer.Equals(currentPlayersTurn) && currentRound == 6 && canCallDouble && canCallKhanuck && canPlayCard)
                 {
                     activateCallKhanuckOrDoubleButton();
                 }
-                else if (currentRound == 6 && !currentParticipantId.Equals(currentPlayersTurn) || currentRound == 7)
+                else if (currentRound == 6 && !myPlayer.Equals(currentPlayersTurn) || currentRound == 7)
                 {
                     deactivateGenericButtonCanvas();
                 }
@@ -998,11 +998,11 @@ namespace Assets.Scripts.Multiplayer
         {
             if (newScore > 0)
             {
-                GameObject backingTeamOne;
+                GameObject teamCardBack;
                 GameObject newImage;
                 if ("Team_1".Equals(team))
                 {
-                    backingTeamOne = GameObject.FindGameObjectWithTag(team1Cardback);
+                    teamCardBack = GameObject.FindGameObjectWithTag(team1Cardback);
 
                     newImage = GameObject.FindGameObjectWithTag("Heart_Six");
                     updateTheBallCardOnTopTransformPosition(newImage, MultiplayerThuneeUtility.teamOneBallCardDictionary, newScore);
@@ -1011,36 +1011,36 @@ namespace Assets.Scripts.Multiplayer
                 }
                 else
                 {
-                    backingTeamOne = GameObject.FindGameObjectWithTag(team2Cardback);
+                    teamCardBack = GameObject.FindGameObjectWithTag(team2Cardback);
                     newImage = GameObject.FindGameObjectWithTag("Diamond_Six");
                     updateTheBallCardOnTopTransformPosition(newImage, MultiplayerThuneeUtility.teamTwoBallCardDictionary, newScore);
                 }
                 if (newScore >= 6)
                 {
-                    backingTeamOne.transform.position = new Vector3(
+                    teamCardBack.transform.position = new Vector3(
                         MultiplayerThuneeUtility.getXCoordinateCardBacking(team, newScore),
                         MultiplayerThuneeUtility.getYCoordinateCardBacking(team, newScore), 1);
                 }
                 else
                 {
-                    backingTeamOne.transform.position = new Vector3(
+                    teamCardBack.transform.position = new Vector3(
                         MultiplayerThuneeUtility.getXCoordinateCardBacking(team, newScore),
                         MultiplayerThuneeUtility.getYCoordinateCardBacking(team, newScore), -3);
                 }
                 if (newScore == 1)
                 {
-                    backingTeamOne.transform.Rotate(new Vector3(0f, 0f, -45.0f));
-                    backingTeamOne.transform.position = new Vector3(backingTeamOne.transform.position.x - 0.13f,
-                        backingTeamOne.transform.position.y - 0.05f, backingTeamOne.transform.position.z);
+                    teamCardBack.transform.Rotate(new Vector3(0f, 0f, -45.0f));
+                    teamCardBack.transform.position = new Vector3(teamCardBack.transform.position.x - 0.13f,
+                        teamCardBack.transform.position.y - 0.05f, teamCardBack.transform.position.z);
                     newImage.transform.Rotate(new Vector3(0f, 0f, -45.0f));
                     newImage.transform.position = new Vector3(newImage.transform.position.x - 0.13f,
                         newImage.transform.position.y - 0.05f, newImage.transform.position.z);
                 }
                 else if (newScore == 7)
                 {
-                    backingTeamOne.transform.Rotate(new Vector3(0f, 0f, -45.0f));
-                    backingTeamOne.transform.position = new Vector3(backingTeamOne.transform.position.x - 0.13f,
-                        backingTeamOne.transform.position.y - 0.05f, backingTeamOne.transform.position.z);
+                    teamCardBack.transform.Rotate(new Vector3(0f, 0f, -45.0f));
+                    teamCardBack.transform.position = new Vector3(teamCardBack.transform.position.x - 0.13f,
+                        teamCardBack.transform.position.y - 0.05f, teamCardBack.transform.position.z);
                     newImage.transform.Rotate(new Vector3(0f, 0f, -45.0f));
                     newImage.transform.position = new Vector3(newImage.transform.position.x - 0.13f,
                         newImage.transform.position.y - 0.05f, newImage.transform.position.z);
@@ -1393,7 +1393,7 @@ namespace Assets.Scripts.Multiplayer
         {
             string myTeamName = MultiplayerRulesEngine.getMyTeamName(ThuneeMultiplayerManager.GetSelf().ParticipantId,
                                                                      ThuneeMultiplayerManager.GetThuneePlayers());
-            Canvas gameObject5 = GameObject.FindGameObjectWithTag("4BallCanvas").GetComponent<Canvas>();
+            Canvas fourBallCanvas = GameObject.FindGameObjectWithTag("4BallCanvas").GetComponent<Canvas>();
             if (statusSwitch.Equals((byte)2) || statusSwitch.Equals((byte)3))
             {
                 playAgainCanvas.SetActive(true);
@@ -1402,7 +1402,7 @@ namespace Assets.Scripts.Multiplayer
             if (statusSwitch.Equals((byte)2))
             //all team matches won by team 1
             {
-                gameObject5.enabled = false;
+                fourBallCanvas.enabled = false;
                 if (myTeamName.Equals("Team_1"))
                 {
                     StatusBarText.text = "Your team wins the match. Congratulations :)";
@@ -1416,7 +1416,7 @@ namespace Assets.Scripts.Multiplayer
             }
             else if (statusSwitch.Equals((byte)3))
             {
-                gameObject5.enabled = false;
+                fourBallCanvas.enabled = false;
                 if (myTeamName.Equals("Team_2"))
                 {
                     StatusBarText.text = "Your team wins the match. Congratulations :)";
@@ -1432,19 +1432,19 @@ namespace Assets.Scripts.Multiplayer
             else if (statusSwitch.Equals((byte)0))
             //statusSwitch = 0 => win this match for team 1
             {
-                gameObject5.enabled = false;
+                fourBallCanvas.enabled = false;
                 StatusBarText.text = myTeamName.Equals("Team_1") ? "Your team wins this round." : "Opponent team wins this round.";
             }
             else if (statusSwitch.Equals((byte)1))
             //statusSwitch = 1 => win this match for team 2
             {
-                gameObject5.enabled = false;
+                fourBallCanvas.enabled = false;
                 StatusBarText.text = myTeamName.Equals("Team_2") ? "Your team wins this round." : "Opponent team wins this round.";
             }
             else if (statusSwitch.Equals((byte)4))
             //statusSwitch = 4 => blind 4 ball
             {
-                gameObject5.enabled = true;
+                fourBallCanvas.enabled = true;
                 StatusBarText.text = "10 seconds to 4 ball...";
             }
             else if (statusSwitch.Equals((byte)5))
@@ -1977,16 +1977,16 @@ namespace Assets.Scripts.Multiplayer
 			_audioSource.PlayOneShot(myPassingOutCardsAudioClip);
             guiLoad.displayTrumpCardBack();
 
-			int y = 0;
+			int cardIndex = 0;
 			
-			for(y = startIndex; y <=  endIndex; y++) 
+			for(cardIndex = startIndex; cardIndex <=  endIndex; cardIndex++) 
 			{
 				startIndex ++;
                 var x = MultiplayerThuneeUtility.cardXCoordinatesForPlayers["Bottom_Player" + startIndex];
-                var z = MultiplayerThuneeUtility.cardYCoordinatesForPlayers["Bottom_Player" + startIndex];
+                var y = MultiplayerThuneeUtility.cardYCoordinatesForPlayers["Bottom_Player" + startIndex];
 
-                displaySpriteOnScreen(x, z, y * -0.1f, 
-                                                                    getCardSpriteFromCardName(MyCards[y].getCardName()),
+                displaySpriteOnScreen(x, y, cardIndex * -0.1f, 
+                                                                    getCardSpriteFromCardName(MyCards[cardIndex].getCardName()),
                                                                     CARD_PREFAB_PATH,"Bottom_Player",
                                                                     false, false);
 			}
