@@ -74,11 +74,11 @@ public class ThuneeDeck
 
     private List<byte> GetTrumplessListOfNumbers() {
         List<byte> cardNumbers = new List<byte>() {
-            (byte) 0, (byte) 1, (byte) 2, (byte) 3, (byte) 6, (byte) 7,
-            (byte) 8, (byte) 9, (byte) 12, (byte) 13, (byte) 14, (byte) 15,
-            (byte) 18, (byte) 19, (byte) 20, (byte) 21,
-            (byte) 4, (byte) 5, (byte) 10, (byte) 11,
-            (byte) 16, (byte) 17, (byte) 22, (byte) 23
+            0, 1, 2, 3, 6, 7,
+            8, 9, 12, 13, 14, 15,
+            18, 19, 20, 21,
+            4, 5, 10, 11,
+            16, 17, 22, 23
             };
         return cardNumbers;
         }

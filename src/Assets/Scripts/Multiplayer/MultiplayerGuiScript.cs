@@ -922,7 +922,7 @@ namespace Assets.Scripts.Multiplayer
             }
             else
             {
-                float startingXCoord = (float)-2.5;
+                float startingXCoord = -2.5f;
                 for (int i = 0; i < 4; i++)
                 {
                     startingXCoord += 1f;
@@ -1085,7 +1085,7 @@ namespace Assets.Scripts.Multiplayer
         public static string displaySpriteOnScreen(float x, float y, float z, Sprite sprite, string prefabPath, string player, bool overrideSpriteNameWithPlayer, bool scaleDownCards)
         {
 
-            GameObject obj = (GameObject)(object)Instantiate(Resources.Load(prefabPath));
+            GameObject obj = (GameObject)Instantiate(Resources.Load(prefabPath));
             SpriteRenderer renderer = obj.GetComponent<SpriteRenderer>();
             renderer.sprite = sprite;
 
@@ -1244,7 +1244,7 @@ namespace Assets.Scripts.Multiplayer
                         if (Physics.Raycast(ray, out hit))
                         {
                             gameObjectToDrag = hit.collider.gameObject;
-                            positionSet = (PositionSetting)gameObjectToDrag.GetComponent<PositionSetting>();
+                            positionSet = gameObjectToDrag.GetComponent<PositionSetting>();
                             dragObjectOriginal = gameObjectToDrag.transform.position;
 
                             touchWorldPos = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 0));
