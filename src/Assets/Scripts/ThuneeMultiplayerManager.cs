@@ -494,7 +494,7 @@ namespace Assets.Scripts.Multiplayer
                 messagePacket[0] = MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED;
                 byte[] messageIdBytes = BitConverter.GetBytes(messageId);
                 Buffer.BlockCopy(messageIdBytes, 0, messagePacket, 1, messageIdBytes.Length);
-                sendMessageToParticipant(GetParticipantById(senderId), messagePacket, (short)15);
+                sendMessageToParticipant(GetParticipantById(senderId), messagePacket, (short)MultiplayerMessageMapper.MessagePriority.RELIABLE);
             }
             else if (data[0].Equals(MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED))
             {
@@ -752,7 +752,7 @@ namespace Assets.Scripts.Multiplayer
                 messagePacket[0] = MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED;
                 byte[] messageIdBytes = BitConverter.GetBytes(messageId);
                 Buffer.BlockCopy(messageIdBytes, 0, messagePacket, 1, messageIdBytes.Length);
-                sendMessageToParticipant(GetParticipantById(senderId), messagePacket, (short)15);
+                sendMessageToParticipant(GetParticipantById(senderId), messagePacket, (short)MultiplayerMessageMapper.MessagePriority.RELIABLE);
             }
             else if (data[0].Equals(MultiplayerMessageMapper.MESSAGE_ACKNOWLEDGED))
             {

@@ -1394,12 +1394,12 @@ namespace Assets.Scripts.Multiplayer
             string myTeamName = MultiplayerRulesEngine.getMyTeamName(ThuneeMultiplayerManager.GetSelf().ParticipantId,
                                                                      ThuneeMultiplayerManager.GetThuneePlayers());
             Canvas fourBallCanvas = GameObject.FindGameObjectWithTag("4BallCanvas").GetComponent<Canvas>();
-            if (statusSwitch.Equals((byte)2) || statusSwitch.Equals((byte)3))
+            if (statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_1_WINS_MATCH) || statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_2_WINS_MATCH))
             {
                 playAgainCanvas.SetActive(true);
             }
 
-            if (statusSwitch.Equals((byte)2))
+            if (statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_1_WINS_MATCH))
             //all team matches won by team 1
             {
                 fourBallCanvas.enabled = false;
@@ -1414,7 +1414,7 @@ namespace Assets.Scripts.Multiplayer
 					StatusBarText.text = "You are not defeated when you lose. You are defeated when you quit.";
                 }
             }
-            else if (statusSwitch.Equals((byte)3))
+            else if (statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_2_WINS_MATCH))
             {
                 fourBallCanvas.enabled = false;
                 if (myTeamName.Equals("Team_2"))
@@ -1429,25 +1429,25 @@ namespace Assets.Scripts.Multiplayer
                 }
             }
             
-            else if (statusSwitch.Equals((byte)0))
+            else if (statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_1_WINS_ROUND))
             //statusSwitch = 0 => win this match for team 1
             {
                 fourBallCanvas.enabled = false;
                 StatusBarText.text = myTeamName.Equals("Team_1") ? "Your team wins this round." : "Opponent team wins this round.";
             }
-            else if (statusSwitch.Equals((byte)1))
+            else if (statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_2_WINS_ROUND))
             //statusSwitch = 1 => win this match for team 2
             {
                 fourBallCanvas.enabled = false;
                 StatusBarText.text = myTeamName.Equals("Team_2") ? "Your team wins this round." : "Opponent team wins this round.";
             }
-            else if (statusSwitch.Equals((byte)4))
+            else if (statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.WAIT_FOR_ANY_FOURBALL_CALLS))
             //statusSwitch = 4 => blind 4 ball
             {
                 fourBallCanvas.enabled = true;
                 StatusBarText.text = "10 seconds to 4 ball...";
             }
-            else if (statusSwitch.Equals((byte)5))
+            else if (statusSwitch.Equals((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.PROCESSING_GAME_COMPLETE))
             //statusSwitch = 5 => processing game completed
             {
                 GameObject.FindGameObjectWithTag("4BallCanvas").GetComponent<Canvas>().enabled = false;
@@ -1679,7 +1679,7 @@ namespace Assets.Scripts.Multiplayer
 		private static IEnumerator waitBeforeProcessingResults()
         {
 
-            ThuneeMultiplayerManager.messageOutToAll_GameStatus(4);
+            ThuneeMultiplayerManager.messageOutToAll_GameStatus((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.WAIT_FOR_ANY_FOURBALL_CALLS);
             yield return new WaitForSeconds(10);
             processingGameCompleted();
         }
@@ -1695,7 +1695,7 @@ namespace Assets.Scripts.Multiplayer
         {
 			if (ThuneeMultiplayerManager.isTheHost()) 
 			{
-                ThuneeMultiplayerManager.messageOutToAll_GameStatus(5);
+                ThuneeMultiplayerManager.messageOutToAll_GameStatus((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.PROCESSING_GAME_COMPLETE);
                 
                 if (!multiplayerGameState.getThuneeCallMode())
                 {
@@ -1747,13 +1747,13 @@ namespace Assets.Scripts.Multiplayer
             {
                 hasTeamOneWonTheRound = true;
                 updateBallCards("Team_1", newScoreForTeamOne);
-                ThuneeMultiplayerManager.messageOutToAll_GameStatus(0);
+                ThuneeMultiplayerManager.messageOutToAll_GameStatus((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_1_WINS_ROUND);
             }
             else 
             {
                 hasTeamOneWonTheRound = false;
                 updateBallCards("Team_2", newScoreForTeamTwo);
-                ThuneeMultiplayerManager.messageOutToAll_GameStatus(1);
+                ThuneeMultiplayerManager.messageOutToAll_GameStatus((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_2_WINS_ROUND);
             }
             if (!ThuneeRulesEngine.checkIfMatchIsComplete(thuneeMultiplayerMatchState))
             {
@@ -1763,11 +1763,11 @@ namespace Assets.Scripts.Multiplayer
             {
                 if (hasTeamOneWonTheRound)
                 {
-                    ThuneeMultiplayerManager.messageOutToAll_GameStatus(2);
+                    ThuneeMultiplayerManager.messageOutToAll_GameStatus((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_1_WINS_MATCH);
                 }
                 else
                 {
-                    ThuneeMultiplayerManager.messageOutToAll_GameStatus(3);
+                    ThuneeMultiplayerManager.messageOutToAll_GameStatus((byte)MultiplayerMessageMapper.GAME_STATUS_MESSAGES.TEAM_2_WINS_MATCH);
                 }
             }
             
@@ -2038,13 +2038,13 @@ namespace Assets.Scripts.Multiplayer
                 byteMsg = new byte[6];
                 try
                 {
-                    byteMsg[0] = 4;
+                    byteMsg[0] = MultiplayerMessageMapper.WINNING_PLAYER_AND_CARDS_MESSAGE;
                     byteMsg[1] = (byte)MultiplayerMessageMapper.playerToMessageByteMapper[playerWithTheWinningCard];
                     byteMsg[2] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsPlayedInRound[0].getCardName()];
                     byteMsg[3] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsPlayedInRound[1].getCardName()];
                     byteMsg[4] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsPlayedInRound[2].getCardName()];
                     byteMsg[5] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsPlayedInRound[3].getCardName()];
-                    ThuneeMultiplayerManager.sendMessageToAll(byteMsg, 15);
+                    ThuneeMultiplayerManager.sendMessageToAll(byteMsg, (short)MultiplayerMessageMapper.MessagePriority.RELIABLE);
                 }
                 catch (Exception e)
                 {
@@ -2070,7 +2070,7 @@ namespace Assets.Scripts.Multiplayer
 
                 try
                 {
-                    byteMsg[0] = 1;
+                    byteMsg[0] = MultiplayerMessageMapper.PASS_CARD_MESSAGE;
                     byteMsg[1] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsHeldByPlayer[0].getCardName()];
                     byteMsg[2] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsHeldByPlayer[1].getCardName()];
                     byteMsg[3] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsHeldByPlayer[2].getCardName()];
@@ -2078,7 +2078,7 @@ namespace Assets.Scripts.Multiplayer
                     byteMsg[5] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsHeldByPlayer[4].getCardName()];
                     byteMsg[6] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardsHeldByPlayer[5].getCardName()];
 
-                    ThuneeMultiplayerManager.sendMessageToParticipant(MultiplayerRulesEngine.getParticipantByPlayer(playerName, ThuneeMultiplayerManager.GetThuneePlayers()), byteMsg, 15);
+                    ThuneeMultiplayerManager.sendMessageToParticipant(MultiplayerRulesEngine.getParticipantByPlayer(playerName, ThuneeMultiplayerManager.GetThuneePlayers()), byteMsg, (short)MultiplayerMessageMapper.MessagePriority.RELIABLE);
                 }
                 catch (Exception e)
                 {
@@ -2114,10 +2114,10 @@ namespace Assets.Scripts.Multiplayer
             ThuneeMultiplayerManager.UpdateInfoLog("I've played the  " + cardPlayed.getCardName());
             byte[] byteMsg;
             byteMsg = new byte[2];
-            byteMsg[0] = 3;
+            byteMsg[0] = MultiplayerMessageMapper.PLAY_CARD_MESSAGE;
             byteMsg[1] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardPlayed.getCardName()];
 
-            ThuneeMultiplayerManager.sendMessageToAll(byteMsg, 15);
+            ThuneeMultiplayerManager.sendMessageToAll(byteMsg, (short)MultiplayerMessageMapper.MessagePriority.RELIABLE);
             showTheTrumpCardThatWasSelected();
         }
 

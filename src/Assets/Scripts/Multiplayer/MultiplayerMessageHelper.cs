@@ -26,10 +26,10 @@ namespace Assets.Scripts.Multiplayer
 
             byte[] byteArray = BitConverter.GetBytes(sentMessageId);
             byte[] union = new byte[byteArray.Length + 1];
-            union[0] = 28;
+            union[0] = MultiplayerMessageMapper.ACKNOWLEDGE_MESSAGE;
             Array.Copy(byteArray, 0, union, 1, byteArray.Length);
 
-            ThuneeMultiplayerManager.sendMessageToParticipant(ThuneeMultiplayerManager.GetParticipantById(recipientId), union, 15);
+            ThuneeMultiplayerManager.sendMessageToParticipant(ThuneeMultiplayerManager.GetParticipantById(recipientId), union, (short)MultiplayerMessageMapper.MessagePriority.RELIABLE);
 
         }
 
