@@ -827,7 +827,7 @@ namespace Assets.Scripts.Multiplayer
                 {
                     try
                     {
-                        var p = (i < participants.Count) ? participants[i] : null;
+                        var p = participants[i];
                         ThuneeMultiplayerManager.UpdateInfoLog(p.DisplayName + " has joined the room!");
                         participantIdByPlayerName.Add(p.ParticipantId, MultiplayerRulesEngine.Players[i]);
                         playerByParticipantId.Add(MultiplayerRulesEngine.Players[i], p.ParticipantId);
@@ -2034,8 +2034,7 @@ namespace Assets.Scripts.Multiplayer
                 Card[] cardsPlayedInRound = multiplayerGameState.getCardsPlayedForThisRound(multiplayerGameState.getRoundCounter() - 1);
 
                 //Tell others to move their cards to the winning player!!!
-                byte[] byteMsg;
-                byteMsg = new byte[6];
+                byte[] byteMsg = new byte[6];
                 try
                 {
                     byteMsg[0] = MultiplayerMessageMapper.WINNING_PLAYER_AND_CARDS_MESSAGE;
@@ -2059,8 +2058,7 @@ namespace Assets.Scripts.Multiplayer
 
         private static void messageOut_PassCardsToPlayer()
         {
-            byte[] byteMsg;
-            byteMsg = new byte[7];
+            byte[] byteMsg = new byte[7];
 			ThuneeMultiplayerManager.UpdateInfoLog("messageOut_PassCardsToPlayer()");
             var anotherThuneeParticipants = ThuneeMultiplayerManager.GetOtherThuneePlayers();
             foreach (Participant p in anotherThuneeParticipants)
@@ -2112,8 +2110,7 @@ namespace Assets.Scripts.Multiplayer
         {
             handlePlayingOfCardState(cardPlayed);
             ThuneeMultiplayerManager.UpdateInfoLog("I've played the  " + cardPlayed.getCardName());
-            byte[] byteMsg;
-            byteMsg = new byte[2];
+            byte[] byteMsg = new byte[2];
             byteMsg[0] = MultiplayerMessageMapper.PLAY_CARD_MESSAGE;
             byteMsg[1] = (byte)MultiplayerMessageMapper.cardStringToByteMapper[cardPlayed.getCardName()];
 
